@@ -1,0 +1,10 @@
+namespace PelteRix.Parameters
+{
+    /// <summary>
+    /// Carries the Geiger search type passed between screens.
+    /// </summary>
+    public class GeigerSearchParameters
+    {
+        public GeigerSearchType GeigerSearchType { get; set; }
+    }
+}

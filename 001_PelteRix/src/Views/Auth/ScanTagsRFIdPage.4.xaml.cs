@@ -1,0 +1,46 @@
+#nullable enable
+namespace PelteRix.Views.Auth
+{
+    using System;
+    using global::MvvmCross.Forms.Views;
+    using MvvmCross.Forms.Presenters.Attributes;
+    using PelteRix.ViewModels.Auth;
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    [MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, Title = "Scan RFID Tags", NoHistory = true)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ScanTagsRFIdPage : MvxContentPage<ScanTagsRFIdViewModel>
+    {
+        public ScanTagsRFIdPage()
+        {
+            // Builds the XAML tree, including the named elements such as tagsList and grdOverlay,
+            // so it must run before anything touches them.
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Wired from the INVENTORY button's Clicked attribute in the XAML.
+        /// </summary>
+        private void Button_Clicked(object sender, EventArgs e)
+        {            
+            this.ViewModel.StartSingleTag();
+        }
+
+        /// <summary>
+        /// Wired from the READ button.
+        /// </summary>
+        private void Button_Clicked_1(object sender, EventArgs e)
+        {
+            this.ViewModel.StopSingleTag();
+        }
+
+        /// <summary>
+        /// Wired from the SEARCH button.
+        /// </summary>
+        private void Button_Clicked_2(object sender, EventArgs e)
+        {
+            this.ViewModel.StartSearchTag();
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System.CodeDom.Compiler;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PelteRix.Views.Auth {
+	[XamlFilePath("Views\\Auth\\SearchItem.xaml")]
+	public partial class SearchItem : global::MvvmCross.Forms.Views.MvxContentPage<global::PelteRix.ViewModels.Auth.SearchItemViewModel> {
+		private void __InitComponentRuntime () {
+			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml (this, typeof(global::PelteRix.Views.Auth.SearchItem));
+			MyListView = this.FindByName<global::Xamarin.Forms.ListView> ("MyListView");
+		}
+		[GeneratedCode ("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")] private global::Xamarin.Forms.ListView MyListView;
+
+		private static DataTemplate CreateItemTemplate ()
+		{
+			return new DataTemplate (() => {
+				var label = new Label {
+					Padding = new Thickness (0, 7, 0, 7),
+					HorizontalOptions = LayoutOptions.Start,
+					FontSize = 16,
+					TextColor = Color.FromRgb (77, 77, 190),
+				};
+				label.SetBinding (Label.TextProperty, "ItemText");
+
+				var layout = new StackLayout {
+					Margin = new Thickness (0, 0, 0, 0),
+					Orientation = StackOrientation.Horizontal,
+					Spacing = 0,
+					VerticalOptions = LayoutOptions.CenterAndExpand,
+				};
+				layout.Children.Add (label);
+
+				return new ViewCell { View = layout };
+			});
+		}
+
+		private static DataTemplate CreateColoredItemTemplate ()
+		{
+			return new DataTemplate (() => {
+				var layout = new StackLayout {
+					Margin = new Thickness (0, 0, 0, 0),
+					Orientation = StackOrientation.Horizontal,
+					Spacing = 0,
+					VerticalOptions = LayoutOptions.CenterAndExpand,
+				};
+				layout.SetBinding (VisualElement.BackgroundColorProperty, "ItemBackgroundColor");
+
+				var label = new Label {
+					Padding = new Thickness (0, 7, 0, 7),
+					HorizontalOptions = LayoutOptions.Start,
+					FontSize = 16,
+				};
+				label.SetBinding (Label.TextProperty, "ItemText");
+				layout.Children.Add (label);
+
+				return new ViewCell { View = layout };
+			});
+		}
+	}
+}

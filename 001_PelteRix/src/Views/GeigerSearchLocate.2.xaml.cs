@@ -1,0 +1,11 @@
+using MvvmCross.Forms.Views;
+using PelteRix.ViewModels;
+using Xamarin.Forms.Xaml;
+
+namespace PelteRix.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GeigerSearchLocate : MvxContentPage<GeigerSearchLocateViewModel>
+    {
+    }
+}

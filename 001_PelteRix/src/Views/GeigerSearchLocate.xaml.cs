@@ -1,0 +1,20 @@
+using MvvmCross.Forms.Views;
+using PelteRix.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PelteRix.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GeigerSearchLocate : MvxContentPage<GeigerSearchLocateViewModel>
+    {
+        /// <summary>
+        /// The generic argument ties this page to its view model for MvvmCross binding.
+        /// </summary>
+        public GeigerSearchLocate()
+        {
+            // Loads the compiled XAML; named controls are null until this runs.
+            InitializeComponent();
+        }
+    }
+}

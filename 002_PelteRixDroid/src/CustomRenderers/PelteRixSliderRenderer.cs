@@ -1,0 +1,28 @@
+using Android.Content;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using PelteRix;
+
+namespace PelteRix.Droid.CustomRenderers
+{
+    public class PelteRixSliderRenderer : SliderRenderer
+    {
+        public PelteRixSliderRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Slider> e)
+        {
+            base.OnElementChanged(e);
+
+            if (e.NewElement != null)
+            {
+                // Without a split track the progress drawable runs unbroken beneath the thumb; the
+                // custom track and thumb are applied only when an element is attached.
+                Control.SplitTrack = false;
+                Control.SetProgressDrawableTiled(Resources.GetDrawable(2131165290, Context.Theme));
+                Control.SetThumb(Resources.GetDrawable(2131165291, Context.Theme));
+            }
+        }
+    }
+}

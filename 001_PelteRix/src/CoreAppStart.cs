@@ -11,7 +11,6 @@ using PelteRix.Models.Provisioning;
 using PelteRix.Repository.Contracts;
 using PelteRix.ViewModels;
 using PelteRix.ViewModels.Base;
-using PelteRix.ViewModels.Settings;
 
 namespace PelteRix
 {

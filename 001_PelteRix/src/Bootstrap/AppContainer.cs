@@ -17,10 +17,8 @@ using PelteRix.DAO.Implementations;
 using PelteRix.BAO.Contracts;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
-using PelteRix.Models.Configuration;
 using Plugin.Connectivity.Abstractions;
 using Plugin.Connectivity;
-using PelteRix.Models.Generic;
 
 namespace PelteRix.Bootstrap
 {

@@ -6,7 +6,6 @@ using MvvmCross.Navigation;
 using PelteRix.Repository.Contracts;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
-using PelteRix.DB.Models.Tags;
 using PelteRix.Models.Session;
 using PelteRix.Utils;
 using static PelteRix.Models.Session.SessionInfo;
@@ -26,6 +25,7 @@ using PelteRix.Utils.Settings;
 using PelteRix.Views;
 using PelteRix.DS;
 using Xamarin.Forms;
+using Location = PelteRix.Models.TagMovements.Location;
 
 namespace PelteRix.ViewModels
 {

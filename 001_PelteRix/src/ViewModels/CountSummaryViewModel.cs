@@ -19,18 +19,17 @@ using PelteRix.BAO.Contracts;
 using PelteRix.Constants;
 using PelteRix.DAO.Contracts;
 using PelteRix.DS;
-using PelteRix.HttpRequestManager.Models;
 using PelteRix.Models;
 using PelteRix.Models.Session;
 using PelteRix.MvxMessages;
 using PelteRix.Repository.Contracts;
-using PelteRix.Shared.Models;
 using PelteRix.Utils.Enums;
 using System.Collections.ObjectModel;
 using PelteRix.ViewModels.Base;
-using static PelteRix.Controls.Hamburger.DashBoardModelModel;
+using PelteRix.Controls.Hamburger.DashBoardModelModel;
 using static PelteRix.Utils.Enums.Enumerators;
 using Entry = Microcharts.Entry;
+using Device = Xamarin.Forms.Device;
 
 namespace PelteRix.ViewModels
 {

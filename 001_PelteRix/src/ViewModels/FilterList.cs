@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using PelteRix.ViewModels;
-using static PelteRix.Logic.Logic;
 
 namespace PelteRix.ViewModels
 {

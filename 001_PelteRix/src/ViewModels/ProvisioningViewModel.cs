@@ -9,7 +9,6 @@ using PelteRix.BAO;
 using PelteRix.BAO.Contracts;
 using PelteRix.DS;
 using PelteRix.Models.DataWedge;
-using PelteRix.Models.RequestResponse;
 using PelteRix.MvxMessages;
 using Xamarin.Forms;
 

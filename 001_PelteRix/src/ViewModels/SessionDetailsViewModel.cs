@@ -26,6 +26,7 @@ using PelteRix.Repository.Contracts;
 using Com.Zebra.Rfid.Api3;
 using PelteRix.Models;
 using PelteRix.Controls.Hamburger.DashBoardModelModel;
+using Device = Xamarin.Forms.Device;
 
 namespace PelteRix.ViewModels
 {
@@ -762,7 +763,7 @@ namespace PelteRix.ViewModels
         {
             // Opens the details page only if TagDetails is not already on the navigation stack.
             // This stops repeated taps from opening it twice.
-            var page = Application.Current.MainPage.Navigation.NavigationStack.ToList().FirstOrDefault(p => p.GetType() == typeof(TagDetails));
+            var page = Application.Current.MainPage.Navigation.NavigationStack.ToList().FirstOrDefault(p => p.GetType() == typeof(PelteRix.Views.Auth.TagDetails));
             var filter = obj as FilterList;
             if (filter != null)
             {

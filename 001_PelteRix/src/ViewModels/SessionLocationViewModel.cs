@@ -6,7 +6,6 @@ using PelteRix.ViewModels.Base;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using PelteRix.BAO.Contracts;
-using PelteRix.Models.Login;
 using MvvmCross.Plugin.Messenger;
 using PelteRix.MvxMessages;
 using System.Diagnostics;
@@ -14,24 +13,17 @@ using Com.Zebra.Rfid.Api3;
 using Acr.UserDialogs;
 using PelteRix.Models.Session;
 using Newtonsoft.Json;
-using PelteRix.Utils.ExtensionMethods;
 using Xamarin.Forms;
 using PelteRix.ViewModels.Auth;
-using PelteRix.ViewModels.Session;
-using PelteRix.ViewModels.ExceptionsOperations;
-using PelteRix.ViewModels.Session.Sync;
-using PelteRix.Utils.Sound.Contracts;
 using PelteRix.DAO.Contracts;
 using PelteRix.DS;
-using PelteRix.Utils.RestBase.Contracts;
 using PelteRix.Models.TagMovements;
 using PelteRix.Repository.Contracts;
-using PelteRix.Models.TransactionExceptions;
-using PelteRix.Models.SKUCount;
 using PelteRix.Models.DataWedge;
 using PelteRix.Models.ScannedTags;
 using PelteRix.Models.EntityCreation;
 using System.Text.RegularExpressions;
+using Location = PelteRix.Models.TagMovements.Location;
 
 namespace PelteRix.ViewModels
 {

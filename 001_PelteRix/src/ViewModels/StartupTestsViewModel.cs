@@ -8,7 +8,6 @@ using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using PelteRix.BAO.Contracts;
 using PelteRix.DS;
-using PelteRix.DS.Services;
 using PelteRix.Exceptions;
 using Xamarin.Forms;
 

@@ -1,6 +1,4 @@
-using PelteRix.AVM;
 using PelteRix.ViewModels;
-using PelteRix.ViewModels.ListViewEntries;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

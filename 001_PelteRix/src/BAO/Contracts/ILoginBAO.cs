@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using PelteRix.Models.Locations;
 using System;
 using PelteRix.Models.TagMovements;
+using Location = PelteRix.Models.TagMovements.Location;
 
 namespace PelteRix.BAO.Contracts
 {

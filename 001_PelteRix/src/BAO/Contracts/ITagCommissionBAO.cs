@@ -5,9 +5,9 @@ using PelteRix.Models.Encoding;
 using PelteRix.Models.ListItem;
 using PelteRix.Models.Locations;
 using PelteRix.Models.Provisioning;
-using PelteRix.Models.Reader;
 using PelteRix.Models.ScannedTags;
 using PelteRix.Models.TagMovements;
+using Location = PelteRix.Models.TagMovements.Location;
 
 namespace PelteRix.BAO.Contracts
 {

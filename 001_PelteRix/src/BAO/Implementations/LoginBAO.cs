@@ -7,6 +7,7 @@ using PelteRix.Models.Employees.Employee;
 using PelteRix.Models.Locations;
 using PelteRix.Models.TagMovements;
 using PelteRix.Utils.Enums;
+using Location = PelteRix.Models.TagMovements.Location;
 
 namespace PelteRix.BAO.Implementations
 {

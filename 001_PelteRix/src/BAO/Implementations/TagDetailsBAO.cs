@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using PelteRix.BAO.Contracts;
 using PelteRix.DAO.Contracts;
 using PelteRix.Models.ScannedTags;
-using PelteRix.Models.ServiceCallModel;
 
 namespace PelteRix.BAO.Implementations
 {

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using PelteRix.BAO.Contracts;
 using PelteRix.DAO.Contracts;
 using PelteRix.Models.ScannedTags;
-using PelteRix.Models.ServiceCallModel;
 using PelteRix.Models.TagMovements;
 
 namespace PelteRix.BAO.Implementations

@@ -3,11 +3,11 @@ using System.Threading.Tasks;
 using PelteRix.DB.Models;
 using PelteRix.Models.DataWedge;
 using PelteRix.Models.Encoding;
-using PelteRix.Models.Session;
 using PelteRix.Models.Employees.Employee;
 using PelteRix.Models.TagMovements;
 using PelteRix.Models.Locations;
 using PelteRix.Models.Assets;
+using Location = PelteRix.Models.TagMovements.Location;
 
 namespace PelteRix.DAO.Contracts
 {

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using PelteRix.Models.Api;
 using PelteRix.Models.Session;
 
 namespace PelteRix.DAO.Contracts

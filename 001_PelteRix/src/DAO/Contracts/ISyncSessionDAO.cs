@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using PelteRix.Models;
 using PelteRix.Models.DataWedge;
-using PelteRix.Models.Http;
 using PelteRix.Models.Session;
 
 namespace PelteRix.DAO.Contracts

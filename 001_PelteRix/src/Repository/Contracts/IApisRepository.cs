@@ -2,7 +2,6 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using PelteRix.Models;
-using PelteRix.Models.Http;
 using PelteRix.Models.TagMovements;
 using PelteRix.Utils.Enums;
 

@@ -12,6 +12,7 @@ using PelteRix.Models.Session;
 using PelteRix.Models.Employees.Employee;
 using PelteRix.Models.TagMovements;
 using PelteRix.Models.Locations;
+using Location = PelteRix.Models.TagMovements.Location;
 
 namespace PelteRix.Repository.Contracts
 {

@@ -1,5 +1,4 @@
 using MvvmCross.Plugin.Messenger;
-using PelteRix.Messages;
 using Acr.UserDialogs;
 using PelteRix.Models.Locations;
 using PelteRix.Utils.Contracts;

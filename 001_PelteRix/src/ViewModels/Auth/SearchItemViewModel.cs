@@ -26,6 +26,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using static PelteRix.Utils.Enums.Enumerators;
 using Location = PelteRix.Models.TagMovements.Location;
+using Device = Xamarin.Forms.Device;
 
 namespace PelteRix.ViewModels.Auth
 {

@@ -25,6 +25,7 @@ using System.Net;
 using PelteRix.Models;
 using PelteRix.Models.Employees.Employee;
 using Element = PelteRix.Models.ScannedTags.Element;
+using Device = Xamarin.Forms.Device;
 
 namespace PelteRix.ViewModels.Auth
 {

@@ -24,6 +24,7 @@ using PelteRix.Utils.Settings;
 using PelteRix.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Employee = PelteRix.Models.Employees.Employee.Employee;
 
 namespace PelteRix.ViewModels.Base {
     /// <summary>

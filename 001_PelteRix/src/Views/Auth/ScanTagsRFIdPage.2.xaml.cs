@@ -1,6 +1,5 @@
 using Xamarin.Forms.Xaml;
 using PelteRix.ViewModels.Auth;
-using PelteRix.Views.Settings;
 using MvvmCross.Forms.Presenters.Attributes;
 
 namespace PelteRix.Views.Auth

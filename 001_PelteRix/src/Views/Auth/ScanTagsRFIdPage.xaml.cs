@@ -1,7 +1,6 @@
 using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Forms.Views;
 using PelteRix.Constants;
-using PelteRix.Handler;
 using PelteRix.Models;
 using PelteRix.ViewModels.Auth;
 using Xamarin.Essentials;

@@ -6,9 +6,6 @@ using MvvmCross.ViewModels;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
-using MvvmCross.Binding;
-using MvvmCross.Binding.Bindings;
-using MvvmCross.Binding.BindingContext;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 

@@ -3,7 +3,6 @@ using MvvmCross.Forms.Views;
 using PelteRix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MvvmCross.Binding.BindingContext;
 using Xamarin.Essentials;
 
 namespace PelteRix.Views

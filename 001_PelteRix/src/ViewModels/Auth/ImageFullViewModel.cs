@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Net;
 using System.Threading.Tasks;
 using MvvmCross.Commands;
-using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using PelteRix.BAO.Contracts;

@@ -32,6 +32,6 @@ namespace PelteRix.DS
         /// Writes access data to a memory bank at an offset on tags matching the pattern; the
         /// result reports the outcome.
         /// </summary>
-        TagWriteResult AccessOperationsWriteClicked(String tagPattern, String password, MEMORY_BANK memoryBankParam, int offset, string accessData);
+        TagWriteResult AccessOperationsWriteClicked(string tagPattern, string password, MEMORY_BANK memoryBankParam, int offset, string accessData);
     }
 }

@@ -31,6 +31,10 @@ namespace PelteRix.Models
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
+        public ScannedItem() : this(null, null, null)
+        {
+        }
+
         /// <summary>
         /// The three parent commands are stored without null checks; a null here causes a failure
         /// only later, when that row command runs.

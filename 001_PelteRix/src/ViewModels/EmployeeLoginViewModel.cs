@@ -202,7 +202,7 @@ namespace PelteRix.ViewModels
                 App.IS_FIRST_VISIT_POST_LOGIN = true;
 
                 // call BAO to validate user credential
-                LoginAttemptStatus loginAttemptStatus = await _loginBAO.CheckLogin(_badgeNumber, _password, _rememberMe);
+                LoginAttemptStatus loginAttemptStatus = (LoginAttemptStatus)await _loginBAO.CheckLogin(_badgeNumber, _password, _rememberMe);
 
                 // On Success the busy flag is left on, because the app navigates away.
                 switch (loginAttemptStatus)
@@ -215,7 +215,7 @@ namespace PelteRix.ViewModels
 
                     // Each failure clears the busy flag before the toast, so the form becomes
                     // usable again.
-                    case LoginAttemptStatus.UserNotFound:
+                    case LoginAttemptStatus.NoUserFound:
                         IsBusy = false;
                         await RaisePropertyChanged("IsBusy");
                         DependencyService.Get<IToast>().ErrorShowLong("User not found.");
@@ -226,7 +226,7 @@ namespace PelteRix.ViewModels
                         await RaisePropertyChanged("IsBusy");
                         DependencyService.Get<IToast>().ErrorShowLong("Wrong password.");
                         break;
-                    case LoginAttemptStatus.OtherError:
+                    case LoginAttemptStatus.ErrorOccurred:
                         IsBusy = false;
                         await RaisePropertyChanged("IsBusy");
                         DependencyService.Get<IToast>().ErrorShowLong("Error occurred, please try again.");

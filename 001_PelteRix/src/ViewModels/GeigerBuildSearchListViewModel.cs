@@ -479,14 +479,14 @@ namespace PelteRix.ViewModels
 				ValidationModeIsVisible = !App.APP_GEIGER_HIDE_VALIDATE_MODE;
 				LocatorModeName = App.APP_GEIGER_LOCATE_MODE_NAME;
 				ValidationModeName = App.APP_GEIGER_VALIDATE_MODE_NAME;
-				QuickSearchIsEnabled = App.APP_GEIGER_QUICK_SEARCH_MODE != GeigerQuickSearchMode.Disabled;
+				QuickSearchIsEnabled = App.APP_GEIGER_QUICK_SEARCH_MODE != GeigerQuickSearchMode.Off;
 				// The barcode button is shown only when one of the two modes is hidden.
 				QuickSearchBarcodeButtonIsVisible = App.APP_GEIGER_HIDE_LOCATE_MODE || App.APP_GEIGER_HIDE_VALIDATE_MODE;
 
 				if (App.APP_GEIGER_QUICK_SEARCH_MODE == GeigerQuickSearchMode.LocateWithBarcode
 					|| App.APP_GEIGER_QUICK_SEARCH_MODE == GeigerQuickSearchMode.ValidateWithBarcode)
 				{
-					// Left unset for the Disabled mode and any other quick search mode.
+					// Left unset for the Off mode and any other quick search mode.
 					QuickSearchInputType = "barcode";
 				}
 
@@ -741,6 +741,20 @@ namespace PelteRix.ViewModels
 			}
 		}
 
+        /// <summary>
+        /// Shows how long the session has left once it is within the warning window, unless the
+        /// user is already re-entering the password.
+        /// </summary>
+        private void SetSessionTimeoutAlert()
+        {
+            MinutesRemainingInSession = App.MinutesRemainingInSession();
+            MinutesRemainingWording = MinutesRemainingInSession == 1 ? "minute" : "minutes";
+            ShowSessionTimeout = App.EnforceUserSessionTimeout() && !ShowLoginPrompt
+                && MinutesRemainingInSession <= SessionTimeoutWarningMinutes;
+        }
+
+        private const double SessionTimeoutWarningMinutes = 5;
+
         private void ReauthenticateUser()
         {
             ShowLoginPrompt = true;
@@ -751,9 +765,9 @@ namespace PelteRix.ViewModels
         {
             // Whatever the outcome, the timeout alert is refreshed so the remaining time reflects
             // a renewed session.
-            var loginAttemptStatus = await _loginBAO.CheckLogin(BadgeNumber, Password, false);
+            var loginAttemptStatus = (LoginAttemptStatus)await _loginBAO.CheckLogin(BadgeNumber, Password, false);
 
-            if ((loginAttemptStatus == LoginAttemptStatus.Successful))
+            if ((loginAttemptStatus == LoginAttemptStatus.Success))
             {
                 Password = string.Empty;
                 ShowLoginPrompt = false;

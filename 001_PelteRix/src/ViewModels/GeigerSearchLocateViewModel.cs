@@ -79,7 +79,7 @@ namespace PelteRix.ViewModels
                                 tagListDictionary.Add(tag.TagId, 0);
                             }
 
-                            this.RaisePropertyChanged(() => this.ScannedItems);
+                            this.RaisePropertyChanged(() => this.GeigerSearchListRfidTags);
 
                             BeginTagInventory();
                             break;

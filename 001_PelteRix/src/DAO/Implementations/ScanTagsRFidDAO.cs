@@ -56,7 +56,7 @@ namespace PelteRix.DAO.Implementations
                     RSSI = tag.RSSI,
                     ItemNumber = tag.ItemNumber,
 					TagDataXml = tag.TagDetailXml,
-					InfoStatus = tag.IsDetailsFetched ? TagInfoStatus.InfoUpdated : TagInfoStatus.Info,
+					InfoStatus = tag.IsDetailsFetched ? TagInfoStatus.InfoUpdated : TagInfoStatus.InfoNotUpdated,
                     LastRequestSent = tag.LastFetchAttempt
                 };
 
@@ -243,8 +243,8 @@ namespace PelteRix.DAO.Implementations
                         info.CountEmployeeID = Convert.ToInt32(App.LOGGEDIN_EMPLOYEE_ID);
                         info.CountDeviceID = App.DEVICE_ID;
                         // An empty Object marks a tag with no mapping, so it is recorded as
-                        // Unknown, not New.
-                        info.RecordStatus = t.Object == "" ? SyncedRecordStatus.Unknown : SyncedRecordStatus.New;
+                        // Unmapped, not Unexpected.
+                        info.RecordStatus = t.Object == "" ? SyncedRecordStatus.Unmapped : SyncedRecordStatus.Unexpected;
                         info.IsSyncedFromServer = false;
 
                         info.AssetId = t.AssetID;

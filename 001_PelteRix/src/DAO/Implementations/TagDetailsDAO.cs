@@ -4,6 +4,7 @@ using PelteRix.DAO.Contracts;
 using PelteRix.Models.ScannedTags;
 using PelteRix.Repository.Contracts;
 using PelteRix.Utils.Contracts;
+using Element = PelteRix.Models.Employees.Employee.Element.Element;
 
 namespace PelteRix.DAO.Implementations
 {

@@ -8,5 +8,6 @@ namespace PelteRix.Models.ListItem
         public string ItemKey { get; set; }
         public string ItemText { get; set; }
         public string ItemType { get; set; }
+        public Xamarin.Forms.Color ItemBackgroundColor { get; set; }
     }
 }

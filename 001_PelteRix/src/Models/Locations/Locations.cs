@@ -72,4 +72,17 @@ namespace PelteRix.Models.Locations
         /// </summary>
         public TagMovements.Location LastLocation { get; set; }
     }
+
+    /// <summary>
+    /// The primary location table sync: repeated Location rows directly under the root.
+    /// </summary>
+    [XmlRoot(ElementName = "Locations")]
+    public class Locations
+    {
+        [XmlElement(ElementName = "Location")]
+        public List<Location> Location { get; set; }
+
+        [XmlAttribute(AttributeName = "xalan", Namespace = "http://www.w3.org/2000/xmlns/")]
+        public string Xalan { get; set; }
+    }
 }

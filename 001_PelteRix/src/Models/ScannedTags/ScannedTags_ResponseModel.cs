@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using Element = PelteRix.Models.Employees.Employee.Element.Element;
 
 namespace PelteRix.Models.ScannedTags
 {
@@ -180,4 +181,16 @@ namespace PelteRix.Models.ScannedTags
         public string Xalan { get; set; }
     }
 
+    /// <summary>
+    /// The tags to check against the server, sent by the device that read them.
+    /// </summary>
+    [XmlRoot(ElementName = "VerifyTagInformation")]
+    public class VerifyTagInformation
+    {
+        [XmlElement(ElementName = "Device")]
+        public Device Device { get; set; }
+
+        [XmlElement(ElementName = "Tags")]
+        public Tags Tags { get; set; }
+    }
 }

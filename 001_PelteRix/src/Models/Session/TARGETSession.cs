@@ -168,11 +168,8 @@ namespace PelteRix.Models.Session
         [XmlAttribute(AttributeName = "Level4")]
         public string Level4 { get; set; }
 
-        /// <summary>
-        /// Level5 is typed object, unlike Level1 to Level4 which are string.
-        /// </summary>
         [XmlAttribute(AttributeName = "Level5")]
-        public object Level5 { get; set; }
+        public string Level5 { get; set; }
         [XmlAttribute(AttributeName = "Mode")]
         public string Mode { get; set; }
     }

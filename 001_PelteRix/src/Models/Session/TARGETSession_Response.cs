@@ -45,11 +45,21 @@ namespace PelteRix.Models.Session
     public class TagLocation
     {
 
-        /// <summary>
-        /// NextTagID is typed object, so its value is not parsed into a fixed type.
-        /// </summary>
         [XmlAttribute(AttributeName = "NextTagID")]
-        public object NextTagID { get; set; }
+        public string NextTagID { get; set; }
+    }
+
+    /// <summary>
+    /// The TagLocation of a sync reply: a page of the session's tags and the next page's start.
+    /// </summary>
+    [XmlRoot(ElementName = "TagLocation")]
+    public class TagLocationClass
+    {
+        [XmlElement(ElementName = "Tag")]
+        public List<Tag> Tag { get; set; }
+
+        [XmlAttribute(AttributeName = "NextTagID")]
+        public string NextTagID { get; set; }
     }
 
     /// <summary>

@@ -68,7 +68,7 @@ namespace PelteRix.Models.Session
         public string TagLevel4 { get; set; }
 
         [XmlAttribute(AttributeName = "TagLevel5")]
-        public object TagLevel5 { get; set; }
+        public string TagLevel5 { get; set; }
 
         /// <summary>
         /// Doubles are written in XmlConvert form, independent of culture: 3 becomes "3" and 2.5

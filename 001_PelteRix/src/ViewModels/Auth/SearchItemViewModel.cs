@@ -142,7 +142,6 @@ namespace PelteRix.ViewModels.Auth
                     break;
             }
 
-            RaisePropertyChanged(nameof(ShowSearchBar));
             base.ViewAppearing();
         }
 
@@ -181,7 +180,6 @@ namespace PelteRix.ViewModels.Auth
 
 
             }
-            RaisePropertyChanged(nameof(ShowSearchBar));
             base.ViewAppeared();
         }
 

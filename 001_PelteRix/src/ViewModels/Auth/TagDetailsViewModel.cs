@@ -24,7 +24,7 @@ using PelteRix.Repository.Contracts;
 using System.Net;
 using PelteRix.Models;
 using PelteRix.Models.Employees.Employee;
-using Element = PelteRix.Models.ScannedTags.Element;
+using Element = PelteRix.Models.Employees.Employee.Element.Element;
 using Device = Xamarin.Forms.Device;
 
 namespace PelteRix.ViewModels.Auth

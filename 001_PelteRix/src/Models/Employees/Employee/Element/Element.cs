@@ -12,5 +12,7 @@ namespace PelteRix.Models.Employees.Employee.Element {
         public string Description { get; set; }
         [XmlAttribute(AttributeName="Value")]
         public string Value { get; set; }
+        [XmlIgnore]
+        public Xamarin.Forms.Color BgColor { get; set; }
     }
 }

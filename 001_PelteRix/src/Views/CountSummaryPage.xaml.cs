@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace PelteRix.Views
 {
-    [XamlFilePath("Views\\CountSummaryPage.xaml")]
     public partial class CountSummaryPage : MvxContentPage<CountSummaryViewModel>
     {
-        public CountSummaryPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Returning true marks the back press as handled, so the hardware back button never leaves
         /// this summary page.

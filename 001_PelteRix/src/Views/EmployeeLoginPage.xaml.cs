@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace PelteRix.Views
 {
     [MvxContentPagePresentation(NoHistory = true)]
-    [XamlFilePath("Views\\EmployeeLoginPage.xaml")]
     public partial class EmployeeLoginPage : MvxContentPage<EmployeeLoginViewModel>
     {
         /// <summary>

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PelteRix.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GeigerTagDetails : MvxContentPage<GeigerTagDetailsViewModel>
     {
         /// <summary>

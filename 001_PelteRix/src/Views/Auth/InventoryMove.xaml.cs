@@ -19,6 +19,26 @@ namespace PelteRix.Views.Auth
             base.OnAppearing();
         }
 
+        private void LoadRackContainerBtn_Clicked(object sender, System.EventArgs e)
+        {
+            ViewModel.LoadRackContainer();
+        }
+
+        private void StartOverBtn_Clicked(object sender, System.EventArgs e)
+        {
+            ViewModel.StartOver();
+        }
+
+        private void ShowProductsBtn_Clicked(object sender, System.EventArgs e)
+        {
+            ViewModel.ShowProducts();
+        }
+
+        private async void SaveBtn_Clicked(object sender, System.EventArgs e)
+        {
+            await ViewModel.Save();
+        }
+
         /// <summary>
         /// Builds the row for one scanned tag, with the tag ID on the left and the server's reply
         /// for it on the right. Each cell binds by property name, so items need "TagId" and

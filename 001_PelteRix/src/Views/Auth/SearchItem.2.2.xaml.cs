@@ -4,12 +4,12 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PelteRix.Views.Auth {
-	[XamlFilePath("Views\\Auth\\SearchItem.xaml")]
 	public partial class SearchItem : global::MvvmCross.Forms.Views.MvxContentPage<global::PelteRix.ViewModels.Auth.SearchItemViewModel> {
-		private void __InitComponentRuntime () {
-			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml (this, typeof(global::PelteRix.Views.Auth.SearchItem));
-			MyListView = this.FindByName<global::Xamarin.Forms.ListView> ("MyListView");
-		}
+		// The list rows: the items (greyed when taken), the recent products and the read tags.
+		private object LoadItemTemplate () => CreateColoredItemTemplate ().CreateContent ();
+		private object LoadRecentItemTemplate () => CreateItemTemplate ().CreateContent ();
+		private object LoadScannedTagTemplate () => CreateItemCell ();
+
 		[GeneratedCode ("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")] private global::Xamarin.Forms.ListView MyListView;
 
 		private static DataTemplate CreateItemTemplate ()

@@ -1,5 +1,4 @@
 using MvvmCross.Base;
-using MvvmCross.Forms.Presentation;
 using MvvmCross.Forms.Views;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
@@ -10,14 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace PelteRix.Views.Auth
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SearchItem : MvxContentPage<SearchItemViewModel>
     {
-        public SearchItem()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one result cell. The bindings resolve by name against each cell's binding
         /// context, so the item type must expose ItemName, ItemIdentifier and a bool IsSelected, or

@@ -1,3 +1,4 @@
+using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Forms.Views;
 using PelteRix.ViewModels.Auth;
 using Xamarin.Forms;
@@ -7,14 +8,8 @@ namespace PelteRix.Views.Auth
 {
 
     [MvxContentPagePresentation(WrapInNavigationPage = true, Animated = true, NoHistory = false)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TagCommissionPage : MvxContentPage<TagCommissionViewModel>
     {
-        public TagCommissionPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one row per person: first name, a single-space label, then last name, laid out
         /// horizontally with zero spacing, so the space label is the only gap between the names.

@@ -8,11 +8,6 @@ namespace PelteRix.Views.Auth
 {
     public partial class TagCommissionPage : MvxContentPage<TagCommissionViewModel>
     {
-        public TagCommissionPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds a one-column row whose label shows the bound item itself through the "." path, so
         /// each item's string form is what appears; the template is static and shares no page

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 namespace PelteRix.Views.Auth
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\Auth\\TagCommissionPage.xaml")]
     public partial class TagCommissionPage : MvxContentPage<TagCommissionViewModel>
     {
         private readonly IMvxMessenger _mvxMessenger;

@@ -1,3 +1,4 @@
+using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Forms.Views;
 using PelteRix.ViewModels.Auth;
 using Xamarin.Forms;

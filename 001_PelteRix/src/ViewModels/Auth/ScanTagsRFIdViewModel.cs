@@ -1,0 +1,171 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using Com.Zebra.Rfid.Api3;
+using MvvmCross.Plugin.Messenger;
+using MvvmCross.ViewModels;
+using PelteRix.BAO.Contracts;
+using PelteRix.DS;
+using PelteRix.Models;
+using PelteRix.MvxMessages;
+using Xamarin.Forms;
+
+namespace PelteRix.ViewModels.Auth
+{
+    /// <summary>
+    /// The main screen's detail: reads the tags in the reader's field while reading runs (the
+    /// INVENTORY button or the trigger), resolves them through the server when reading stops (the
+    /// READ button or the trigger's release) and lists them, by group when the profile groups, and
+    /// without unmapped tags unless the profile shows them. SEARCH resolves the list again.
+    /// </summary>
+    public class ScanTagsRFIdViewModel : MvxViewModel
+    {
+        private readonly IScanTagsRFIdBAO _scanTagsRFIdBAO;
+        private readonly IMvxMessenger _mvxMessenger;
+        private readonly List<ScannedItem> _scannedItems = new List<ScannedItem>();
+        private MvxSubscriptionToken _readerToken;
+        private MvxSubscriptionToken _refreshToken;
+        private bool _isReaderConnected;
+
+        public ScanTagsRFIdViewModel(IScanTagsRFIdBAO scanTagsRFIdBAO, IMvxMessenger mvxMessenger)
+        {
+            _scanTagsRFIdBAO = scanTagsRFIdBAO;
+            _mvxMessenger = mvxMessenger;
+        }
+
+        private string _tagResult = "No Tags detected yet!!";
+        public string TagResult
+        {
+            get => _tagResult;
+            set => SetProperty(ref _tagResult, value);
+        }
+
+        private ObservableCollection<string> _tagData = new ObservableCollection<string>();
+        public ObservableCollection<string> TagData
+        {
+            get => _tagData;
+            set => SetProperty(ref _tagData, value);
+        }
+
+        public override void ViewAppearing()
+        {
+            base.ViewAppearing();
+            App.SetCurrentAuthPage("rfidscan");
+            _readerToken = _mvxMessenger.Subscribe<ZebraRFIDEventMessages>(ZebraRFIDEvent_Handler);
+            _refreshToken = _mvxMessenger.SubscribeOnMainThread<RefreshTagRecords>(message => StartSearchTag());
+            Task.Run(() =>
+            {
+                var device = DependencyService.Get<IReaderModel>().ConnectReader(SESSION.SessionS1, INVENTORY_STATE.InventoryStateA).FirstOrDefault();
+                _isReaderConnected = device != null && !string.IsNullOrEmpty(device.Name) && device.RFIDReader.IsConnected;
+                if (!_isReaderConnected)
+                {
+                    Device.BeginInvokeOnMainThread(() => DependencyService.Get<IToast>().ErrorShowShort("No Active Connection with Reader"));
+                }
+            });
+        }
+
+        public override void ViewDisappearing()
+        {
+            base.ViewDisappearing();
+            _readerToken?.Dispose();
+            _refreshToken?.Dispose();
+            DependencyService.Get<IReaderModel>().DisconnectReader();
+            App.SetCurrentAuthPage(string.Empty);
+        }
+
+        /// <summary>
+        /// Starts reading with an empty list.
+        /// </summary>
+        public void StartSingleTag()
+        {
+            if (!_isReaderConnected)
+            {
+                DependencyService.Get<IToast>().ErrorShowShort("No Active Connection with Reader");
+                return;
+            }
+            lock (_scannedItems)
+            {
+                _scannedItems.Clear();
+            }
+            TagData = new ObservableCollection<string>();
+            TagResult = "Reading...";
+            DependencyService.Get<IReaderModel>().BeginInventory();
+        }
+
+        /// <summary>
+        /// Stops reading and resolves what was read.
+        /// </summary>
+        public void StopSingleTag()
+        {
+            DependencyService.Get<IReaderModel>().EndInventory();
+            StartSearchTag();
+        }
+
+        /// <summary>
+        /// Resolves the listed tags against the server, keeps them locally and lists them.
+        /// </summary>
+        public void StartSearchTag()
+        {
+            List<ScannedItem> items;
+            lock (_scannedItems)
+            {
+                items = _scannedItems.ToList();
+            }
+            if (items.Count == 0)
+            {
+                TagResult = "No Tags detected yet!!";
+                return;
+            }
+            TagResult = "Resolving " + items.Count + " tags...";
+            Task.Run(async () =>
+            {
+                try
+                {
+                    await _scanTagsRFIdBAO.ProcessBatchesInSequence(_scanTagsRFIdBAO.DefineBatches(items), items);
+                }
+                catch (System.Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(() => DependencyService.Get<IToast>().ErrorShowLong("Tags could not be resolved: " + ex.Message));
+                }
+                Device.BeginInvokeOnMainThread(() => ShowTags(items));
+            });
+        }
+
+        private void ShowTags(List<ScannedItem> items)
+        {
+            var shown = items.Where(x => App.APP_SETTING_SHOW_UNMAPPED_TAGS || x.ItemCategory != "").ToList();
+            TagData = new ObservableCollection<string>(App.APP_SETTING_USE_GROUP_LIST
+                ? shown.GroupBy(x => x.GroupKey).Select(g => $"{g.Key}  TAG COUNT: {g.Count()}")
+                : shown.Select(x => $"{x.ItemName}  {x.ItemIdentifier}  {x.BadgeNumber}".Trim()));
+            TagResult = $"{shown.Count} of {items.Count} tags";
+        }
+
+        private void ZebraRFIDEvent_Handler(ZebraRFIDEventMessages message)
+        {
+            switch (message.EventName)
+            {
+                case ZebraRFIDEventName.TagRead:
+                    lock (_scannedItems)
+                    {
+                        foreach (var tag in message.Tags.Where(t => _scannedItems.All(x => x.ItemIdentifier != t.TagID)))
+                        {
+                            _scannedItems.Add(new ScannedItem { ItemIdentifier = tag.TagID, RSSI = tag.PeakRSSI.ToString(), TagReadIndex = _scannedItems.Count });
+                            DependencyService.Get<IBeeper>().GenerateBeep();
+                        }
+                    }
+                    Device.BeginInvokeOnMainThread(() => TagResult = _scannedItems.Count + " tags read");
+                    break;
+                case ZebraRFIDEventName.DeviceTrigger:
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        if (message.EventState == ZebraRFIDTriggerState.Pressed)
+                            StartSingleTag();
+                        else
+                            StopSingleTag();
+                    });
+                    break;
+            }
+        }
+    }
+}

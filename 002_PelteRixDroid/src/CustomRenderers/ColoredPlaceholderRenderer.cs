@@ -4,7 +4,7 @@ using PelteRix.Droid.CustomRenderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(Entry), typeof(ColoredPlaceholderRenderer))]
+[assembly: ExportRenderer(typeof(PelteRix.Controls.ColoredPlaceholder), typeof(ColoredPlaceholderRenderer))]
 namespace PelteRix.Droid.CustomRenderers
 {
     public class ColoredPlaceholderRenderer : EntryRenderer

@@ -4,7 +4,7 @@ using PelteRix.Droid.CustomRenderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(Entry), typeof(LightEntryRenderers))]
+[assembly: ExportRenderer(typeof(PelteRix.Controls.LightEntry), typeof(LightEntryRenderers))]
 namespace PelteRix.Droid.CustomRenderers
 {
     public class LightEntryRenderers : EntryRenderer

@@ -3,6 +3,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using PelteRix;
 
+[assembly: ExportRenderer(typeof(PelteRix.Controls.PelteRixSlider), typeof(PelteRix.Droid.CustomRenderers.PelteRixSliderRenderer))]
+
 namespace PelteRix.Droid.CustomRenderers
 {
     public class PelteRixSliderRenderer : SliderRenderer

@@ -7,6 +7,8 @@ using PelteRix;
 
 using PelteRix.DS;
 
+[assembly: Xamarin.Forms.Dependency(typeof(PelteRix.Droid.DS.Beeper))]
+
 namespace PelteRix.Droid.DS
 {
     /// <summary>

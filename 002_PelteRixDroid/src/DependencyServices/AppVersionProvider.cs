@@ -4,6 +4,8 @@ using Xamarin.Forms;
 using Android.Content.PM;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Dependency(typeof(PelteRix.Droid.DependencyServices.AppVersionProvider))]
+
 namespace PelteRix.Droid.DependencyServices
 {
     public class AppVersionProvider

@@ -174,8 +174,10 @@ namespace PelteRix.Device
                 case Label label:
                     var labelText = label.FormattedText?.ToString() ?? label.Text;
                     return string.IsNullOrWhiteSpace(labelText) ? null : labelText;
+                case Button button when string.IsNullOrEmpty(button.Text) && Name(button) == null:
+                    return null; // a see-through button over a row: the row's texts show it
                 case Button button:
-                    return $"[Button] {button.Text ?? button.StyleId}" + (button.IsEnabled ? "" : " (disabled)");
+                    return $"[Button] {button.Text ?? Name(button)}" + (button.IsEnabled ? "" : " (disabled)");
                 case ImageButton image:
                     return $"[ImageButton] {Name(image) ?? SourceName(image.Source)}";
                 case Entry entry:
@@ -316,7 +318,7 @@ namespace PelteRix.Device
                         ?? throw new InvalidOperationException("nothing to tap called " + name);
             var target = match;
             while (target != null && !Tappable(target))
-                target = target.Parent;
+                target = Covering(target) ?? target.Parent;
             if (!(target is VisualElement view))
                 throw new InvalidOperationException(name + " cannot be tapped");
             if (!view.IsEnabled)
@@ -334,6 +336,17 @@ namespace PelteRix.Device
             }
             foreach (var gesture in ((View)view).GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                 gesture.SendTapped((View)view);
+        }
+
+        /// <summary>A tappable view laid over this one in the same grid cell, which a finger on it hits.</summary>
+        private static Element Covering(Element element)
+        {
+            if (!(element.Parent is Grid grid) || !(element is View view))
+                return null;
+            bool Covers(View over, Func<BindableObject, int> start, Func<BindableObject, int> span)
+                => start(over) <= start(view) && start(view) < start(over) + span(over);
+            return grid.Children.SkipWhile(c => c != view).Skip(1).FirstOrDefault(c => c.IsVisible && Tappable(c)
+                && Covers(c, Grid.GetRow, Grid.GetRowSpan) && Covers(c, Grid.GetColumn, Grid.GetColumnSpan));
         }
 
         private static InputView FindInput(string name)

@@ -34,9 +34,9 @@ namespace PelteRix.DB
         /// </summary>
         private PelteRixLocalDB()
         {
-            // Started without awaiting. GetDBInstance can return the connection before table
-            // creation has finished.
-            InitializeAsync().SafeFireAndForget(false);
+            // Waited for, so no query can reach a table that is not created yet (a new install
+            // has none). The creation never resumes on the caller's context, so this cannot deadlock.
+            InitializeAsync().GetAwaiter().GetResult();
         }
 
         /// <summary>

@@ -56,33 +56,43 @@ namespace PelteRix.Device
             var verb = parts[0];
             var rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
             string error = null;
-            try
+            // The command is the user's input, so it runs as work of the main thread.
+            _looper.Post(() =>
             {
-                switch (verb)
+                try
                 {
-                    case "show": break;
-                    case "tap": Tap(rest); break;
-                    case "type": Type(rest); break;
-                    case "enter": ((Entry)FindInput(rest)).SendCompleted(); break;
-                    case "pick": Pick(rest); break;
-                    case "toggle": Toggle(rest); break;
-                    case "select": Select(rest); break;
-                    case "back": ActivityThread.Current?.OnBackPressed(); break;
-                    case "menu": OpenMenu(); break;
-                    case "answer": Answer(rest); break;
-                    case "tags": SetTags(rest); break;
-                    case "trigger": Trigger(rest); break;
-                    case "scan": Scan(rest); break;
-                    case "wait": _looper.RunFor(int.Parse(rest, CultureInfo.InvariantCulture)); break;
-                    default: error = "unknown command: " + verb; break;
+                    error = Run(verb, rest);
                 }
-            }
-            catch (Exception e) when (!(e is OutOfMemoryException))
-            {
-                error = e.Message;
-            }
+                catch (Exception e) when (!(e is OutOfMemoryException))
+                {
+                    error = e.Message;
+                }
+            });
             Settle();
             return (error == null ? string.Empty : "! " + error + Environment.NewLine) + Screen();
+        }
+
+        private string Run(string verb, string rest)
+        {
+            switch (verb)
+            {
+                case "show": break;
+                case "tap": Tap(rest); break;
+                case "type": Type(rest); break;
+                case "enter": ((Entry)FindInput(rest)).SendCompleted(); break;
+                case "pick": Pick(rest); break;
+                case "toggle": Toggle(rest); break;
+                case "select": Select(rest); break;
+                case "back": ActivityThread.Current?.OnBackPressed(); break;
+                case "menu": OpenMenu(); break;
+                case "answer": Answer(rest); break;
+                case "tags": SetTags(rest); break;
+                case "trigger": Trigger(rest); break;
+                case "scan": Scan(rest); break;
+                case "wait": _looper.RunFor(int.Parse(rest, CultureInfo.InvariantCulture)); break;
+                default: return "unknown command: " + verb;
+            }
+            return null;
         }
 
         // ---------------------------------------------------------------- the screen
@@ -196,6 +206,8 @@ namespace PelteRix.Device
                     return "[List]" + (list.Header is string header ? " " + header : "");
                 case ChartView _:
                     return "[Chart]";
+                case Image icon when icon.Parent is View holder && Tappable(holder) && !(holder is Button):
+                    return $"[Image] {Name(icon) ?? SourceName(icon.Source)}";
                 case View view when Tappable(view) && !(view is Layout):
                     return $"[{view.GetType().Name}] {Name(view) ?? (view is Image picture ? SourceName(picture.Source) : "")}";
                 default:

@@ -119,7 +119,7 @@ namespace PelteRix.Device
             lock (ToneGenerator.Played)
             {
                 if (ToneGenerator.Played.Count > 0)
-                    text.AppendLine("tones: " + string.Join(", ", ToneGenerator.Played));
+                    text.AppendLine("tones: " + string.Join(", ", ToneGenerator.Played.GroupBy(t => t).Select(g => g.Count() == 1 ? g.Key : $"{g.Key} x{g.Count()}")));
                 ToneGenerator.Played.Clear();
             }
             return text.ToString().TrimEnd();
@@ -159,6 +159,10 @@ namespace PelteRix.Device
             {
                 case ListView list:
                     foreach (var row in Rows(list))
+                        text.AppendLine(indent + "  - " + row.Text);
+                    return;
+                case ItemsView items:
+                    foreach (var row in Rows(items))
                         text.AppendLine(indent + "  - " + row.Text);
                     return;
                 case ChartView chart:
@@ -204,6 +208,8 @@ namespace PelteRix.Device
                     return $"[Picker {Name(picker) ?? picker.Title}] {DisplayOf(picker, picker.SelectedItem)}";
                 case ListView list:
                     return "[List]" + (list.Header is string header ? " " + header : "");
+                case ItemsView _:
+                    return "[List]";
                 case ChartView _:
                     return "[Chart]";
                 case Image icon when icon.Parent is View holder && Tappable(holder) && !(holder is Button):
@@ -233,6 +239,7 @@ namespace PelteRix.Device
             public int Index;
             public Cell Cell;
             public string Text;
+            public object Item;
         }
 
         /// <summary>Each row of a list as its item template shows it.</summary>
@@ -261,6 +268,29 @@ namespace PelteRix.Device
                     text = string.Join(" | ", texts.Where(t => !string.IsNullOrWhiteSpace(t)));
                 }
                 rows.Add(new Row { Index = index++, Cell = cell, Text = text });
+            }
+            return rows;
+        }
+
+        /// <summary>Each item of a collection view as its item template shows it.</summary>
+        private static List<Row> Rows(ItemsView view)
+        {
+            var rows = new List<Row>();
+            foreach (var item in (view.ItemsSource as IEnumerable) ?? new object[0])
+            {
+                var template = view.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, view) : view.ItemTemplate;
+                var content = template?.CreateContent() as View;
+                var texts = new List<string>();
+                if (content == null)
+                {
+                    texts.Add(item?.ToString());
+                }
+                else
+                {
+                    content.BindingContext = item;
+                    CollectTexts(content, texts);
+                }
+                rows.Add(new Row { Index = rows.Count, Text = string.Join(" | ", texts.Where(t => !string.IsNullOrWhiteSpace(t))), Item = item });
             }
             return rows;
         }
@@ -422,6 +452,15 @@ namespace PelteRix.Device
                 if (row != null)
                 {
                     list.NotifyRowTapped(row.Index, row.Cell);
+                    return;
+                }
+            }
+            foreach (var view in Visible().OfType<SelectableItemsView>())
+            {
+                var row = Rows(view).FirstOrDefault(r => r.Text != null && r.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+                if (row != null)
+                {
+                    view.SelectedItem = row.Item;
                     return;
                 }
             }

@@ -35,14 +35,17 @@ namespace MvvmCross.Commands
 
         public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
 
-        /// <summary>A bound parameter of another type (a XAML string, say) is converted to T.</summary>
+        /// <summary>
+        /// A bound parameter of another convertible type (a XAML string, say) is converted to T;
+        /// one that is not a T at all (a binding not yet resolved) gives the default.
+        /// </summary>
         protected static T Convert<T>(object parameter)
         {
-            if (parameter == null)
-                return default(T);
             if (parameter is T typed)
                 return typed;
-            return (T)System.Convert.ChangeType(parameter, typeof(T));
+            if (parameter is IConvertible && typeof(IConvertible).IsAssignableFrom(typeof(T)))
+                return (T)System.Convert.ChangeType(parameter, typeof(T));
+            return default(T);
         }
     }
 

@@ -168,6 +168,17 @@ namespace PelteRix.BAO.Implementations
             App.APP_GEIGER_DEFAULT_SEARCH_FIELD_KEY = setting.GeigerDefaultSearchFieldKey;
             App.APP_GEIGER_DEFAULT_SEARCH_FIELD = setting.GeigerDefaultSearchField;
             App.APP_GEIGER_QUICK_SEARCH_MODE = setting.GeigerQuickSearchMode;
+            App.APP_GEIGER_LOCATE_MODE_NAME = string.IsNullOrEmpty(setting.GeigerLocateModeName) ? "Locator Mode" : setting.GeigerLocateModeName;
+            App.APP_GEIGER_VALIDATE_MODE_NAME = string.IsNullOrEmpty(setting.GeigerValidateModeName) ? "Validation Mode" : setting.GeigerValidateModeName;
+            App.APP_GEIGER_HIDE_LOCATE_MODE = Convert.ToBoolean(setting.GeigerHideLocateModeButton);
+            App.APP_GEIGER_HIDE_VALIDATE_MODE = Convert.ToBoolean(setting.GeigerHideValidateModeButton);
+            App.APP_GEIGER_SHOW_UNEXPECTED_VALIDATION_ITEMS = Convert.ToBoolean(setting.GeigerShowUnexpectedValidationItems);
+            App.APP_GEIGER_QUICK_SEARCH_REGEX_PATTERN = setting.GeigerQuickSearchRegexPattern ?? string.Empty;
+            if (setting.GeigerQuickSearchMode != GeigerQuickSearchMode.Off)
+            {
+                App.APP_GEIGER_QUICK_SEARCH_MODE_NAME = setting.GeigerQuickSearchMode == GeigerQuickSearchMode.LocateWithBarcode
+                    ? App.APP_GEIGER_LOCATE_MODE_NAME : App.APP_GEIGER_VALIDATE_MODE_NAME;
+            }
             App.APP_SESSION_TIMEOUT = setting.SessionTimeout;
         }
     }

@@ -63,6 +63,8 @@ namespace Android.App
         /// <summary>What the launcher does: the activity marked MainLauncher in the app assembly.</summary>
         public static Activity LaunchMain(Assembly app)
         {
+            // An installed app has its data folder.
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
             var launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             return Start(launcher, null);
         }

@@ -28,7 +28,7 @@ namespace PelteRix.Device
     public class Phone
     {
         private const int QuietMs = 400;
-        private const int MaxSettleMs = 20000;
+        private const int MaxSettleMs = 5000;
         private Looper _looper;
 
         public bool Closed => ActivityThread.Activities.Count == 0;

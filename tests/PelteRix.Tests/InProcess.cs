@@ -23,6 +23,7 @@ namespace PelteRix.Tests
                     return;
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
                 Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory("pelterix-tests").FullName);
+                Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
                 // The app's main thread: a thread of its own that runs the loop.
                 using (var ready = new System.Threading.ManualResetEventSlim())
                 {

@@ -1,0 +1,108 @@
+using Xunit;
+
+namespace PelteRix.Tests
+{
+    /// <summary>The jobs after login, on the phone against the server, one short run each.</summary>
+    public class JobsTests
+    {
+        [Fact]
+        public void ScanTags_ListsTheTagsInTheField_ResolvedByTheServer()
+        {
+            var output = Harness.RunPhone(Harness.LoggedIn + @"
+tags 300000000000000000000301 300000000000000000000999@-60
+tap INVENTORY
+wait 500
+tap READ
+wait 1000");
+
+            var screen = Harness.After(output, "wait 1000");
+            Assert.Contains("2 of 2 tags", screen);
+            Assert.Contains("1001  TAG COUNT: 1", screen);
+            Assert.Contains("Not Mapped  TAG COUNT: 1", screen);
+        }
+
+        [Fact]
+        public void DefaultLocation_IsChosenByDrillingDownTheLevels()
+        {
+            var output = Harness.RunPhone(Harness.LoggedIn + @"
+menu
+tap Current Default Location
+select WH1
+tap Select
+select RECV
+tap tick
+menu");
+
+            Assert.Contains("WH1.RECV", Harness.After(output, "menu"));
+        }
+
+        [Fact]
+        public void PhysicalInventory_DownloadsCountsAndCommitsASession()
+        {
+            var output = Harness.RunPhone(Harness.LoggedIn + @"
+menu
+tap Modules
+tap Physical Inventory
+tap Select Location
+select WH2
+tap tick
+tap tick
+answer Yes
+wait 1000
+tap Continue
+wait 2500
+tags 300000000000000000000201
+trigger
+wait 2000
+tap hamburger
+tap Commit Session
+tap Submit
+wait 2000");
+
+            Assert.Contains("Session S", Harness.After(output, "answer Yes"));
+            Assert.Contains("Unexpected (+)", Harness.After(output, "tap Commit Session"));
+            Assert.Contains("Session committed successfully!", Harness.After(output, "wait 2000"));
+        }
+
+        [Fact]
+        public void GeigerLocate_FindsTheSearchedTagAndRatesItsProximity()
+        {
+            var output = Harness.RunPhone(Harness.LoggedIn + @"
+menu
+tap Modules
+tap Geiger Counter
+tap Choose a Search Field...
+select Employee Trade
+tap Choose a Search Value...
+select Supervisor
+tap Locator Mode
+wait 2500
+tags 300000000000000000000301@-40
+trigger down
+wait 1000
+trigger up");
+
+            var screen = Harness.After(output, "wait 1000");
+            Assert.Contains("Ada Admin | 300000000000000000000301", screen);
+            Assert.Contains("tones: CdmaAlertCallGuard", Harness.After(output, "trigger down"));
+            Assert.DoesNotContain("| 0", screen);
+        }
+
+        [Fact]
+        public void UserSettings_AreSavedOnTheServer()
+        {
+            var output = Harness.RunPhone(Harness.LoggedIn + @"
+menu
+tap Settings
+wait 1000
+type SessionTimeout 45
+tap Save
+wait 1000
+menu
+tap Settings
+wait 1000");
+
+            Assert.Contains("[Entry SessionTimeout] 45", Harness.After(output, "tap Settings"));
+        }
+    }
+}

@@ -51,16 +51,17 @@ answer Yes
 wait 1000
 tap Continue
 wait 2500
-tags 300000000000000000000201
+tags 300000000000000000000103
 trigger
 wait 2000
 tap hamburger
 tap Commit Session
+answer Ok
 tap Submit
 wait 2000");
 
             Assert.Contains("Session S", Harness.After(output, "answer Yes"));
-            Assert.Contains("Unexpected (+)", Harness.After(output, "tap Commit Session"));
+            Assert.Contains("inactive assets were scanned", Harness.After(output, "tap Commit Session"));
             Assert.Contains("Session committed successfully!", Harness.After(output, "wait 2000"));
         }
 

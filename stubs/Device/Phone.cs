@@ -358,6 +358,12 @@ namespace PelteRix.Device
             var match = Visible().FirstOrDefault(e => Matches(e, name) && Tappable(e))
                         ?? Visible().FirstOrDefault(e => Matches(e, name))
                         ?? throw new InvalidOperationException("nothing to tap called " + name);
+            TapElement(match, name);
+        }
+
+        /// <summary>What a finger on the element hits: the element, a view over it, or a holder.</summary>
+        private static void TapElement(Element match, string name)
+        {
             var target = match;
             while (target != null && !Tappable(target))
                 target = Covering(target) ?? target.Parent;
@@ -449,11 +455,19 @@ namespace PelteRix.Device
             foreach (var list in Visible().OfType<ListView>())
             {
                 var row = Rows(list).FirstOrDefault(r => r.Text != null && r.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
-                if (row != null)
-                {
+                if (row == null)
+                    continue;
+                // A row whose text sits on a tappable view takes the tap there; else the row is tapped.
+                var label = row.Cell is ViewCell viewCell ? Tree(viewCell.View).OfType<Label>().FirstOrDefault(l =>
+                    (l.FormattedText?.ToString() ?? l.Text ?? "").IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) : null;
+                Element holder = label;
+                while (holder != null && holder != row.Cell && !Tappable(holder))
+                    holder = Covering(holder) ?? holder.Parent;
+                if (holder != null && holder != row.Cell)
+                    TapElement(label, text);
+                else
                     list.NotifyRowTapped(row.Index, row.Cell);
-                    return;
-                }
+                return;
             }
             foreach (var view in Visible().OfType<SelectableItemsView>())
             {

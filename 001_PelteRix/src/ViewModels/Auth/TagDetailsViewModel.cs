@@ -1846,7 +1846,7 @@ namespace PelteRix.ViewModels.Auth
 
                             if (_details.Object == "LOCATION")
                             {
-                                mapIndex = _xmlUtils.GetConcatenatedLocationName(_details.Level1, _details.Level2, _details.Level3, _details.Level4, _details.Level4);
+                                mapIndex = _xmlUtils.GetConcatenatedLocationName(_details.Level1, _details.Level2, _details.Level3, _details.Level4, _details.Level5);
                             }
                             else if (_details.Object == "ASSET")
                             {

@@ -105,5 +105,42 @@ wait 1000");
 
             Assert.Contains("[Entry SessionTimeout] 45", Harness.After(output, "tap Settings"));
         }
+
+        [Fact]
+        public void CommissionAnUnmappedTag_FromItsDetails()
+        {
+            var output = Harness.RunPhone(Harness.LoggedIn + @"
+menu
+tap Modules
+tap Physical Inventory
+tap Select Location
+select WH2
+tap tick
+tap tick
+answer Yes
+wait 1000
+tap Continue
+wait 2500
+tags 300000000000000000000998
+trigger
+wait 3000
+select 300000000000000000000998
+wait 1000
+tap Actions
+tap Commission
+tap Type
+tap Product
+tap Select Item
+type Search BOLT
+wait 1500
+select Bolt M8
+tap Commission
+wait 2000");
+
+            Assert.Contains("TAGID NOT MAPPED", Harness.After(output, "wait 1000"));
+            var details = Harness.After(output, "wait 2000");
+            Assert.Contains("== Tag Details ==", details);
+            Assert.Contains("BOLT-M8", details);
+        }
     }
 }

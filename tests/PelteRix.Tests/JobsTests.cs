@@ -5,6 +5,20 @@ namespace PelteRix.Tests
     /// <summary>The jobs after login, on the phone against the server, one short run each.</summary>
     public class JobsTests
     {
+        /// <summary>A physical-inventory session at WH2, downloaded and open for counting.</summary>
+        private const string CountingAtWH2 = @"
+menu
+tap Modules
+tap Physical Inventory
+tap Select Location
+select WH2
+tap tick
+tap tick
+answer Yes
+wait 1000
+tap Continue
+wait 2500";
+
         [Fact]
         public void ScanTags_ListsTheTagsInTheField_ResolvedByTheServer()
         {
@@ -39,18 +53,7 @@ menu");
         [Fact]
         public void PhysicalInventory_DownloadsCountsAndCommitsASession()
         {
-            var output = Harness.RunPhone(Harness.LoggedIn + @"
-menu
-tap Modules
-tap Physical Inventory
-tap Select Location
-select WH2
-tap tick
-tap tick
-answer Yes
-wait 1000
-tap Continue
-wait 2500
+            var output = Harness.RunPhone(Harness.LoggedIn + CountingAtWH2 + @"
 tags 300000000000000000000103
 trigger
 wait 2000
@@ -109,18 +112,7 @@ wait 1000");
         [Fact]
         public void CommissionAnUnmappedTag_FromItsDetails()
         {
-            var output = Harness.RunPhone(Harness.LoggedIn + @"
-menu
-tap Modules
-tap Physical Inventory
-tap Select Location
-select WH2
-tap tick
-tap tick
-answer Yes
-wait 1000
-tap Continue
-wait 2500
+            var output = Harness.RunPhone(Harness.LoggedIn + CountingAtWH2 + @"
 tags 300000000000000000000998
 trigger
 wait 3000

@@ -441,7 +441,10 @@ namespace PelteRix.Device
 
         private static void Toggle(string name)
         {
+            // A switch without a name is found by the label beside it.
             var element = Visible().FirstOrDefault(e => (e is Switch || e is CheckBox) && Matches(e, name))
+                          ?? Visible().OfType<Label>().Where(l => Matches(l, name)).Select(l => ((IElementController)l.Parent).LogicalChildren
+                              .FirstOrDefault(e => e is Switch || e is CheckBox)).FirstOrDefault(e => e != null)
                           ?? throw new InvalidOperationException("no switch called " + name);
             if (element is Switch toggle)
                 toggle.IsToggled = !toggle.IsToggled;

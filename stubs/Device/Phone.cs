@@ -236,18 +236,34 @@ namespace PelteRix.Device
 
         private class Row
         {
+            public int Group = -1;
             public int Index;
             public Cell Cell;
             public string Text;
             public object Item;
         }
 
-        /// <summary>Each row of a list as its item template shows it.</summary>
+        /// <summary>Each row of a list as its item template shows it; a grouped list shows each group's name first.</summary>
         private static List<Row> Rows(ListView list)
         {
             var rows = new List<Row>();
+            var source = (list.ItemsSource as IEnumerable) ?? new object[0];
+            if (!list.IsGroupingEnabled)
+                return Rows(list, source, -1, rows);
+            var group = 0;
+            foreach (var items in source)
+            {
+                var path = (list.GroupDisplayBinding as Binding)?.Path;
+                rows.Add(new Row { Index = -1, Text = "# " + (path == null ? items : items.GetType().GetProperty(path)?.GetValue(items)) });
+                Rows(list, (IEnumerable)items, group++, rows);
+            }
+            return rows;
+        }
+
+        private static List<Row> Rows(ListView list, IEnumerable source, int group, List<Row> rows)
+        {
             var index = 0;
-            foreach (var item in (list.ItemsSource as IEnumerable) ?? new object[0])
+            foreach (var item in source)
             {
                 var template = list.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, list) : list.ItemTemplate;
                 var cell = template?.CreateContent() as Cell;
@@ -267,7 +283,7 @@ namespace PelteRix.Device
                         CollectTexts(viewCell.View, texts);
                     text = string.Join(" | ", texts.Where(t => !string.IsNullOrWhiteSpace(t)));
                 }
-                rows.Add(new Row { Index = index++, Cell = cell, Text = text });
+                rows.Add(new Row { Group = group, Index = index++, Cell = cell, Text = text });
             }
             return rows;
         }
@@ -340,9 +356,9 @@ namespace PelteRix.Device
         }
 
         private static bool Tappable(Element element)
-            => element is Button || element is ImageButton
+            => !(element is VisualElement { InputTransparent: true }) && (element is Button || element is ImageButton
                || TouchEff.GetCommand(element) != null
-               || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+               || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()));
 
         private void Tap(string name)
         {
@@ -356,9 +372,40 @@ namespace PelteRix.Device
                 }
             }
             var match = Visible().FirstOrDefault(e => Matches(e, name) && Tappable(e))
-                        ?? Visible().FirstOrDefault(e => Matches(e, name))
-                        ?? throw new InvalidOperationException("nothing to tap called " + name);
-            TapElement(match, name);
+                        ?? Visible().FirstOrDefault(e => Matches(e, name));
+            if (match != null)
+            {
+                TapElement(match, name);
+                return;
+            }
+            // Else the first list row holding it.
+            foreach (var list in Visible().OfType<ListView>())
+            {
+                foreach (var row in Rows(list).Where(r => r.Cell is ViewCell))
+                {
+                    var element = Tree(((ViewCell)row.Cell).View).FirstOrDefault(e => Matches(e, name));
+                    if (element != null)
+                    {
+                        TapInRow(list, row, element, name);
+                        return;
+                    }
+                }
+            }
+            throw new InvalidOperationException("nothing to tap called " + name);
+        }
+
+        /// <summary>A tap on a view of a list row: taken by the tappable view there, else by the row.</summary>
+        private static void TapInRow(ListView list, Row row, Element element, string name)
+        {
+            var holder = element;
+            while (holder != null && holder != row.Cell && !Tappable(holder))
+                holder = Covering(holder) ?? holder.Parent;
+            if (holder != null && holder != row.Cell)
+                TapElement(element, name);
+            else if (row.Group >= 0)
+                list.NotifyRowTapped(row.Group, row.Index, row.Cell);
+            else
+                list.NotifyRowTapped(row.Index, row.Cell);
         }
 
         /// <summary>What a finger on the element hits: the element, a view over it, or a holder.</summary>
@@ -457,19 +504,13 @@ namespace PelteRix.Device
         {
             foreach (var list in Visible().OfType<ListView>())
             {
-                var row = Rows(list).FirstOrDefault(r => r.Text != null && r.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+                var row = Rows(list).FirstOrDefault(r => r.Index >= 0 && r.Text != null && r.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
                 if (row == null)
                     continue;
                 // A row whose text sits on a tappable view takes the tap there; else the row is tapped.
                 var label = row.Cell is ViewCell viewCell ? Tree(viewCell.View).OfType<Label>().FirstOrDefault(l =>
                     (l.FormattedText?.ToString() ?? l.Text ?? "").IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) : null;
-                Element holder = label;
-                while (holder != null && holder != row.Cell && !Tappable(holder))
-                    holder = Covering(holder) ?? holder.Parent;
-                if (holder != null && holder != row.Cell)
-                    TapElement(label, text);
-                else
-                    list.NotifyRowTapped(row.Index, row.Cell);
+                TapInRow(list, row, (Element)label ?? row.Cell, text);
                 return;
             }
             foreach (var view in Visible().OfType<SelectableItemsView>())

@@ -31,8 +31,32 @@ wait 1000");
 
             var screen = Harness.After(output, "wait 1000");
             Assert.Contains("2 of 2 tags", screen);
-            Assert.Contains("1001  TAG COUNT: 1", screen);
-            Assert.Contains("Not Mapped  TAG COUNT: 1", screen);
+            Assert.Contains("# 1001\n  - Ada Admin | Badge (1001) | 300000000000000000000301", screen);
+            Assert.Contains("# Not Mapped\n  - Not Mapped | 300000000000000000000999", screen);
+        }
+
+        [Fact]
+        public void MoveScannedTags_ForwardsTheSelectedWithTheRow_AndTheDetailsShowTheNewLocation()
+        {
+            var output = Harness.RunPhone(Harness.LoggedIn + @"
+tags 300000000000000000000101 300000000000000000000202 300000000000000000000301
+tap INVENTORY
+wait 500
+tap READ
+wait 1000
+select BOLT-M8
+tap forward
+type Type Here.. WH1.STOR.AISLE01.SH01.BIN01
+tap Save
+wait 1500
+select 300000000000000000000202
+wait 1000");
+
+            Assert.Contains("Move 2 tag(s)", Harness.After(output, "tap forward"));
+            Assert.Contains("2 TAG(S) MOVED", Harness.After(output, "tap Save"));
+            var details = Harness.After(output, "wait 1000");
+            Assert.Contains("BOLT-M8", details);
+            Assert.Contains("BIN01", details);
         }
 
         [Fact]

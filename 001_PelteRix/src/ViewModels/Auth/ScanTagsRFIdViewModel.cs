@@ -1,13 +1,17 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Com.Zebra.Rfid.Api3;
+using MvvmCross.Commands;
+using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using PelteRix.BAO.Contracts;
 using PelteRix.DS;
 using PelteRix.Models;
+using PelteRix.Models.TagMovements;
 using PelteRix.MvxMessages;
 using Xamarin.Forms;
 
@@ -17,21 +21,25 @@ namespace PelteRix.ViewModels.Auth
     /// The main screen's detail: reads the tags in the reader's field while reading runs (the
     /// INVENTORY button or the trigger), resolves them through the server when reading stops (the
     /// READ button or the trigger's release) and lists them, by group when the profile groups, and
-    /// without unmapped tags unless the profile shows them. SEARCH resolves the list again.
+    /// without unmapped tags unless the profile shows them. SEARCH resolves the list again. A tap on
+    /// a tag's ID opens its details, on its other texts selects it, and on the rest of its row
+    /// forwards it, with the selected tags, to the move.
     /// </summary>
     public class ScanTagsRFIdViewModel : MvxViewModel
     {
         private readonly IScanTagsRFIdBAO _scanTagsRFIdBAO;
         private readonly IMvxMessenger _mvxMessenger;
+        private readonly IMvxNavigationService _navigationService;
         private readonly List<ScannedItem> _scannedItems = new List<ScannedItem>();
         private MvxSubscriptionToken _readerToken;
         private MvxSubscriptionToken _refreshToken;
         private bool _isReaderConnected;
 
-        public ScanTagsRFIdViewModel(IScanTagsRFIdBAO scanTagsRFIdBAO, IMvxMessenger mvxMessenger)
+        public ScanTagsRFIdViewModel(IScanTagsRFIdBAO scanTagsRFIdBAO, IMvxMessenger mvxMessenger, IMvxNavigationService navigationService)
         {
             _scanTagsRFIdBAO = scanTagsRFIdBAO;
             _mvxMessenger = mvxMessenger;
+            _navigationService = navigationService;
         }
 
         private string _tagResult = "No Tags detected yet!!";
@@ -41,12 +49,35 @@ namespace PelteRix.ViewModels.Auth
             set => SetProperty(ref _tagResult, value);
         }
 
-        private ObservableCollection<string> _tagData = new ObservableCollection<string>();
-        public ObservableCollection<string> TagData
+        /// <summary>
+        /// The shown rows, or their groups by GroupKey when IsGrouped.
+        /// </summary>
+        private IEnumerable _tagData = new ObservableCollection<ScannedItem>();
+        public IEnumerable TagData
         {
             get => _tagData;
             set => SetProperty(ref _tagData, value);
         }
+
+        private bool _isGrouped;
+        public bool IsGrouped
+        {
+            get => _isGrouped;
+            set => SetProperty(ref _isGrouped, value);
+        }
+
+        public IMvxAsyncCommand<string> ItemTappedCommand => new MvxAsyncCommand<string>(itemIdentifier => _navigationService.Navigate<TagDetailsViewModel, string>(itemIdentifier));
+
+        public IMvxAsyncCommand<ScannedItemSelectedData> ItemSelectedCommand => new MvxAsyncCommand<ScannedItemSelectedData>(selected =>
+        {
+            lock (_scannedItems)
+            {
+                TagResult = $"{_scannedItems.Count(x => x.IsSelected)} of {_scannedItems.Count} tags selected";
+            }
+            return Task.CompletedTask;
+        });
+
+        public IMvxAsyncCommand<string> ForwardItemCommand => new MvxAsyncCommand<string>(ForwardItem);
 
         public override void ViewAppearing()
         {
@@ -88,7 +119,7 @@ namespace PelteRix.ViewModels.Auth
             {
                 _scannedItems.Clear();
             }
-            TagData = new ObservableCollection<string>();
+            TagData = new ObservableCollection<ScannedItem>();
             TagResult = "Reading...";
             DependencyService.Get<IReaderModel>().BeginInventory();
         }
@@ -135,10 +166,30 @@ namespace PelteRix.ViewModels.Auth
         private void ShowTags(List<ScannedItem> items)
         {
             var shown = items.Where(x => App.APP_SETTING_SHOW_UNMAPPED_TAGS || x.ItemCategory != "").ToList();
-            TagData = new ObservableCollection<string>(App.APP_SETTING_USE_GROUP_LIST
-                ? shown.GroupBy(x => x.GroupKey).Select(g => $"{g.Key}  TAG COUNT: {g.Count()}")
-                : shown.Select(x => $"{x.ItemName}  {x.ItemIdentifier}  {x.BadgeNumber}".Trim()));
+            TagData = new ObservableCollection<ScannedItem>();
+            IsGrouped = App.APP_SETTING_USE_GROUP_LIST;
+            TagData = IsGrouped ? (IEnumerable)shown.GroupBy(x => x.GroupKey).ToList() : new ObservableCollection<ScannedItem>(shown);
             TagResult = $"{shown.Count} of {items.Count} tags";
+        }
+
+        /// <summary>
+        /// Opens the move for the forwarded tag and the selected ones; employee and unmapped tags
+        /// cannot be moved.
+        /// </summary>
+        private async Task ForwardItem(string itemIdentifier)
+        {
+            List<ScannedItem> items;
+            lock (_scannedItems)
+            {
+                items = _scannedItems.Where(x => x.IsSelected || x.ItemIdentifier == itemIdentifier)
+                    .Where(x => !string.IsNullOrEmpty(x.ItemCategory) && x.ItemCategory != "EMPLOYEE").ToList();
+            }
+            if (items.Count == 0)
+            {
+                DependencyService.Get<IToast>().ErrorShowShort("Cannot move an employee or unmapped tag");
+                return;
+            }
+            await _navigationService.Navigate<InventoryMoveViewModel, TagMoveViewModelParam>(new TagMoveViewModelParam { ScannedItems = items, IsIndividually = false });
         }
 
         private void ZebraRFIDEvent_Handler(ZebraRFIDEventMessages message)
@@ -150,7 +201,7 @@ namespace PelteRix.ViewModels.Auth
                     {
                         foreach (var tag in message.Tags.Where(t => _scannedItems.All(x => x.ItemIdentifier != t.TagID)))
                         {
-                            _scannedItems.Add(new ScannedItem { ItemIdentifier = tag.TagID, RSSI = tag.PeakRSSI.ToString(), TagReadIndex = _scannedItems.Count });
+                            _scannedItems.Add(new ScannedItem(ForwardItemCommand, ItemTappedCommand, ItemSelectedCommand) { ItemIdentifier = tag.TagID, RSSI = tag.PeakRSSI.ToString(), TagReadIndex = _scannedItems.Count });
                             DependencyService.Get<IBeeper>().GenerateBeep();
                         }
                     }

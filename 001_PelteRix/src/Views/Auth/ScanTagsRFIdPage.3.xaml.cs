@@ -5,7 +5,6 @@ using Xamarin.Forms;
 
 namespace PelteRix.Views.Auth
 {
-    [MvxMasterDetailPagePresentation(MasterDetailPosition.Detail, Position = MasterDetailPosition.Detail, NoHistory = true, Title = "Scan RFID Tags")]
     public partial class ScanTagsRFIdPage : MvxContentPage<ScanTagsRFIdViewModel>
     {
         /// <summary>

@@ -17,6 +17,9 @@ namespace PelteRix.Views.Auth
             // Builds the XAML tree, including the named elements such as tagsList and grdOverlay,
             // so it must run before anything touches them.
             this.InitializeComponent();
+            tagsList.ItemTemplate = new DataTemplate(LoadTagItemTemplate);
+            // A tap on the row outside its texts (where the forward image shows) forwards the tag.
+            tagsList.ItemTapped += (sender, e) => ((Models.ScannedItem)e.Item).ForwardItemCommand.Execute(((Models.ScannedItem)e.Item).ItemIdentifier);
         }
 
         /// <summary>

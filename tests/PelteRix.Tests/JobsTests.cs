@@ -46,6 +46,8 @@ tap READ
 wait 1000
 select BOLT-M8
 tap forward
+type Type Here.. WH1.STOR
+tap Save
 type Type Here.. WH1.STOR.AISLE01.SH01.BIN01
 tap Save
 wait 1500
@@ -53,6 +55,7 @@ select 300000000000000000000202
 wait 1000");
 
             Assert.Contains("Move 2 tag(s)", Harness.After(output, "tap forward"));
+            Assert.Contains("300000000000000000000202: UNKNOWN LOCATION", output);
             Assert.Contains("2 TAG(S) MOVED", Harness.After(output, "tap Save"));
             var details = Harness.After(output, "wait 1000");
             Assert.Contains("BOLT-M8", details);

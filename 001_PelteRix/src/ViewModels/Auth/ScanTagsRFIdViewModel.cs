@@ -166,6 +166,7 @@ namespace PelteRix.ViewModels.Auth
         private void ShowTags(List<ScannedItem> items)
         {
             var shown = items.Where(x => App.APP_SETTING_SHOW_UNMAPPED_TAGS || x.ItemCategory != "").ToList();
+            // Emptied first: the list's grouping must not change while it holds the other shape.
             TagData = new ObservableCollection<ScannedItem>();
             IsGrouped = App.APP_SETTING_USE_GROUP_LIST;
             TagData = IsGrouped ? (IEnumerable)shown.GroupBy(x => x.GroupKey).ToList() : new ObservableCollection<ScannedItem>(shown);

@@ -33,6 +33,7 @@ namespace Xamarin.Forms
             Device.Info = new Platform.Android.AndroidDeviceInfo();
             DependencyService.Register<ISystemResourcesProvider, Platform.Android.SystemResourcesProvider>();
             Ticker.SetDefault(new Platform.Android.LooperTicker());
+            Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             IsInitialized = true;
         }
 
@@ -107,7 +108,7 @@ namespace Xamarin.Forms.Platform.Android
             return response.IsSuccessStatusCode ? await response.Content.ReadAsStreamAsync() : null;
         }
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage on this host.");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new IsolatedStorageFile();
 
         public void OpenUriAction(Uri uri) => Console.WriteLine("(opens " + uri + ")");
 
@@ -125,6 +126,28 @@ namespace Xamarin.Forms.Platform.Android
                     timer.Dispose();
             }), null, interval, interval);
         }
+    }
+
+    /// <summary>The app's isolated store (Forms' image cache keeps its files there), a folder in the app's data folder.</summary>
+    public class IsolatedStorageFile : IIsolatedStorageFile
+    {
+        private static readonly string Root = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), ".isolated-storage");
+
+        private static string Full(string path) => Path.Combine(Root, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+            => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     public class AndroidDeviceInfo : DeviceInfo
@@ -164,7 +187,12 @@ namespace Xamarin.Forms.Platform.Android
 
     public class FormsEditText : global::Android.Widget.EditText { }
 
-    public abstract class ViewRenderer<TView, TNativeView> : global::Android.Views.View
+    public interface IVisualElementRenderer
+    {
+        void SetElement(VisualElement element);
+    }
+
+    public abstract class ViewRenderer<TView, TNativeView> : global::Android.Views.View, IVisualElementRenderer
         where TView : View where TNativeView : global::Android.Views.View, new()
     {
         protected ViewRenderer(global::Android.Content.Context context) { }
@@ -180,6 +208,8 @@ namespace Xamarin.Forms.Platform.Android
             Control ??= new TNativeView();
             OnElementChanged(new ElementChangedEventArgs<TView>(old, element));
         }
+
+        void IVisualElementRenderer.SetElement(VisualElement element) => SetElement((TView)element);
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<TView> e) { }
     }
@@ -218,6 +248,7 @@ namespace Xamarin.Forms.Platform.Android
     public static class Platform
     {
         private static readonly List<object> Dialogs = new List<object>();
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Element, object> Rendered = new System.Runtime.CompilerServices.ConditionalWeakTable<Element, object>();
         private static List<Page> _visible = new List<Page>();
         private static Application _application;
 
@@ -286,8 +317,27 @@ namespace Xamarin.Forms.Platform.Android
             foreach (var page in come)
             {
                 page.IsPlatformEnabled = true;
+                CreateRenderers(page);
                 page.SendAppearing();
             }
+        }
+
+        /// <summary>
+        /// Each element of a shown page (and each added to it later) that has a renderer registered
+        /// (Forms' registrar) gets that renderer, which is handed its element.
+        /// </summary>
+        private static void CreateRenderers(Element element)
+        {
+            if (Rendered.TryGetValue(element, out _))
+                return;
+            Rendered.Add(element, null);
+            if (element is Page)
+                element.DescendantAdded += (s, e) => CreateRenderers(e.Element);
+            if (element is VisualElement visual && Registrar.Registered.GetHandlerTypeForObject(element) is Type rendererType
+                && typeof(IVisualElementRenderer).IsAssignableFrom(rendererType))
+                ((IVisualElementRenderer)Activator.CreateInstance(rendererType, global::Android.App.ActivityThread.Current)).SetElement(visual);
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                CreateRenderers(child);
         }
     }
 }

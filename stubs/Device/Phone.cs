@@ -214,6 +214,8 @@ namespace PelteRix.Device
                     return "[Chart]";
                 case Image icon when icon.Parent is View holder && Tappable(holder) && !(holder is Button):
                     return $"[Image] {Name(icon) ?? SourceName(icon.Source)}";
+                case Image served when served.Source is UriImageSource:
+                    return $"[Image] {Name(served) ?? SourceName(served.Source)}";
                 case View view when Tappable(view) && !(view is Layout):
                     return $"[{view.GetType().Name}] {Name(view) ?? (view is Image picture ? SourceName(picture.Source) : "")}";
                 default:

@@ -146,6 +146,13 @@ namespace MvvmCross.Forms.Presenters
             {
                 if (masterDetail.Position == MasterDetailPosition.Root)
                 {
+                    // Forms takes a master-detail page only with both parts; the view model's own
+                    // navigation replaces these placeholders.
+                    if (page is MasterDetailPage newRoot)
+                    {
+                        newRoot.Master ??= new ContentPage { Title = newRoot.Title ?? string.Empty };
+                        newRoot.Detail ??= new ContentPage();
+                    }
                     app.MainPage = Wrap(page, attribute);
                     return;
                 }
@@ -160,6 +167,7 @@ namespace MvvmCross.Forms.Presenters
                 {
                     Hook(detailNavigation);
                     await detailNavigation.PushAsync(page, false);
+                    await AfterQueuedWork();
                 }
                 else
                 {
@@ -178,6 +186,7 @@ namespace MvvmCross.Forms.Presenters
                 return;
             }
             await navigation.PushAsync(page, false);
+            await AfterQueuedWork();
             if (attribute.NoHistory)
             {
                 foreach (var old in navigation.Navigation.NavigationStack.Where(p => p != page).ToList())
@@ -197,6 +206,7 @@ namespace MvvmCross.Forms.Presenters
             if (navigation.CurrentPage == page)
             {
                 await navigation.PopAsync(false); // Popped destroys it
+                await AfterQueuedWork();
             }
             else
             {
@@ -247,6 +257,17 @@ namespace MvvmCross.Forms.Presenters
                 Destroyed.Add(viewModel, null);
                 viewModel.ViewDestroy(true);
             }
+        }
+
+        /// <summary>
+        /// Completes after the main-thread work already queued, as a push or pop does on a phone,
+        /// where the page transition animates before the navigation's task completes.
+        /// </summary>
+        private static Task AfterQueuedWork()
+        {
+            var done = new TaskCompletionSource<bool>();
+            Device.BeginInvokeOnMainThread(() => done.SetResult(true));
+            return done.Task;
         }
 
         private static Page Wrap(Page page, MvxPagePresentationAttribute attribute)

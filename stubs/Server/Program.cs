@@ -239,7 +239,7 @@ IResult Command(HttpRequest request, string body)
                 return Text("LOTSTATUS\tDESCRIPTION\n" + string.Concat(data.LotStatuses.Select(l => $"{l.Key}\t{l.Value}\n")));
             case "RFDTAGIDVERIFY" when exec == "LOCATIONS":
                 var labels = data.PrimaryLocations.FirstOrDefault(p => p.Code == tokens.GetValueOrDefault("RFDLVL1"))?.Labels ?? new string[0];
-                return Text(string.Concat(labels.Select((l, i) => $"{i + 1}\t{l}\n")));
+                return Text("LOTSTATUS\tDESCRIPTION\n" + string.Concat(labels.Select((l, i) => $"{i + 1}\t{l}\n")));
             case "RFDOBJECTSYNC" when exec == "VERIFYTAGINFO":
                 var request2 = ParseXml(body);
                 return Xml(new XElement("VerifyTagInformation-Response",

@@ -85,6 +85,8 @@ namespace PelteRix.Device
                 case "select": Select(rest); break;
                 case "back": ActivityThread.Current?.OnBackPressed(); break;
                 case "menu": OpenMenu(); break;
+                case "swipe": Swipe(rest); break;
+                case "slide": Slide(double.Parse(rest, CultureInfo.InvariantCulture)); break;
                 case "answer": Answer(rest); break;
                 case "tags": SetTags(rest); break;
                 case "trigger": Trigger(rest); break;
@@ -202,6 +204,8 @@ namespace PelteRix.Device
                     return $"[SearchBar {Name(search) ?? search.Placeholder}] {search.Text}";
                 case Switch toggle:
                     return $"[Switch {Name(toggle)}] {(toggle.IsToggled ? "on" : "off")}";
+                case Slider slider:
+                    return $"[Slider {Name(slider)}] {slider.Value.ToString(CultureInfo.InvariantCulture)}";
                 case CheckBox check:
                     return $"[CheckBox {Name(check)}] {(check.IsChecked ? "on" : "off")}";
                 case Picker picker:
@@ -284,6 +288,9 @@ namespace PelteRix.Device
                     if (cell is ViewCell viewCell)
                         CollectTexts(viewCell.View, texts);
                     text = string.Join(" | ", texts.Where(t => !string.IsNullOrWhiteSpace(t)));
+                    var swipeItems = SwipeItems(cell).Select(i => i.Text).ToList();
+                    if (swipeItems.Count > 0)
+                        text += " [swipe: " + string.Join(", ", swipeItems) + "]";
                 }
                 rows.Add(new Row { Group = group, Index = index++, Cell = cell, Text = text });
             }
@@ -527,11 +534,52 @@ namespace PelteRix.Device
             throw new InvalidOperationException("no row shows " + text);
         }
 
+        /// <summary>
+        /// Opens the side menu of the master-detail page on screen, from the pages presented in it
+        /// (not from one pushed into its detail from elsewhere, such as the start-up tests or the
+        /// login after a logout).
+        /// </summary>
         private static void OpenMenu()
         {
-            var masterDetail = Platform.ComputeVisiblePages().OfType<MasterDetailPage>().FirstOrDefault()
-                               ?? throw new InvalidOperationException("this screen has no side menu");
+            var pages = Platform.ComputeVisiblePages();
+            var masterDetail = pages.OfType<MasterDetailPage>().FirstOrDefault();
+            if (masterDetail == null || !pages.Last().GetType().IsDefined(typeof(MvvmCross.Forms.Presenters.Attributes.MvxMasterDetailPagePresentationAttribute), true))
+                throw new InvalidOperationException("this screen has no side menu");
             masterDetail.IsPresented = true;
+        }
+
+        /// <summary>The visible swipe items of a list row.</summary>
+        private static IEnumerable<SwipeItem> SwipeItems(Cell cell)
+            => (cell is ViewCell viewCell ? Tree(viewCell.View).OfType<SwipeView>() : Enumerable.Empty<SwipeView>())
+                .SelectMany(s => new[] { s.LeftItems, s.RightItems, s.TopItems, s.BottomItems })
+                .Where(items => items != null).SelectMany(items => items.OfType<SwipeItem>()).Where(i => i.IsVisible);
+
+        /// <summary>swipe ROWTEXT ITEM: the visible swipe item ITEM of the first list row that shows ROWTEXT.</summary>
+        private static void Swipe(string rest)
+        {
+            foreach (var list in Visible().OfType<ListView>())
+            {
+                foreach (var row in Rows(list).Where(r => r.Index >= 0 && r.Text != null))
+                {
+                    var item = SwipeItems(row.Cell).FirstOrDefault(i => rest.EndsWith(" " + i.Text, StringComparison.OrdinalIgnoreCase)
+                        && row.Text.IndexOf(rest.Substring(0, rest.Length - i.Text.Length - 1).Trim(), StringComparison.OrdinalIgnoreCase) >= 0);
+                    if (item != null)
+                    {
+                        item.OnInvoked();
+                        return;
+                    }
+                }
+            }
+            throw new InvalidOperationException("no row with a swipe item for: " + rest);
+        }
+
+        /// <summary>slide VALUE: drags the visible slider to the value.</summary>
+        private static void Slide(double value)
+        {
+            var slider = Visible().OfType<Slider>().FirstOrDefault() ?? throw new InvalidOperationException("no slider on the screen");
+            ((ISliderController)slider).SendDragStarted();
+            slider.Value = value;
+            ((ISliderController)slider).SendDragCompleted();
         }
 
         private static void Answer(string text)

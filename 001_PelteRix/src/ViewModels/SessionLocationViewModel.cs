@@ -649,9 +649,9 @@ namespace PelteRix.ViewModels
                 CancelText = "No"
             }))
             {
-                // The location is stored as JSON before navigating, so the sync screen can read it
-                // from settings.
-                Utils.Settings.Settings.Location= (JsonConvert.SerializeObject(locationSelected));
+                // The location shown and confirmed is stored as JSON before navigating, so the sync
+                // screen can read it from settings.
+                Utils.Settings.Settings.Location= (JsonConvert.SerializeObject(App.APP_LAST_LOCATION_SELECTED));
                 await _navigationService.Navigate<SessionSyncViewModel>();
                 base.AcceptCommandAsync();
             }

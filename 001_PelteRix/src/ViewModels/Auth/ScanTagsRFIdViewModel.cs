@@ -85,6 +85,7 @@ namespace PelteRix.ViewModels.Auth
             App.SetCurrentAuthPage("rfidscan");
             _readerToken = _mvxMessenger.Subscribe<ZebraRFIDEventMessages>(ZebraRFIDEvent_Handler);
             _refreshToken = _mvxMessenger.SubscribeOnMainThread<RefreshTagRecords>(message => StartSearchTag());
+            LoadStoredTags();
             Task.Run(() =>
             {
                 var device = DependencyService.Get<IReaderModel>().ConnectReader(SESSION.SessionS1, INVENTORY_STATE.InventoryStateA).FirstOrDefault();
@@ -103,6 +104,44 @@ namespace PelteRix.ViewModels.Auth
             _refreshToken?.Dispose();
             DependencyService.Get<IReaderModel>().DisconnectReader();
             App.SetCurrentAuthPage(string.Empty);
+        }
+
+        /// <summary>
+        /// Lists the stored tags with their stored details: the tag details, commissioning, encoding
+        /// and clearing change them while this page is away.
+        /// </summary>
+        private void LoadStoredTags()
+        {
+            Task.Run(async () =>
+            {
+                var items = (await _scanTagsRFIdBAO.GetScannedTag()).OrderBy(x => x.TagReadIndex)
+                    .Select(x => new ScannedItem(ForwardItemCommand, ItemTappedCommand, ItemSelectedCommand)
+                    {
+                        TagReadIndex = x.TagReadIndex,
+                        ItemCategory = x.ItemCategory,
+                        ItemIdentifier = x.ItemIdentifier,
+                        BadgeNumber = x.BadgeNumber,
+                        IsSelected = x.IsSelected,
+                        ItemName = x.ItemName,
+                        GroupKey = x.GroupKey,
+                        Description = x.Description,
+                        ItemGTIN = x.ItemGTIN,
+                        RSSI = x.RSSI,
+                        ItemNumber = x.ItemNumber,
+                        TagDataXml = x.TagDataXml,
+                        InfoStatus = x.InfoStatus,
+                        LastRequestSent = x.LastRequestSent
+                    }).ToList();
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    lock (_scannedItems)
+                    {
+                        _scannedItems.Clear();
+                        _scannedItems.AddRange(items);
+                    }
+                    ShowTags(items);
+                });
+            });
         }
 
         /// <summary>
@@ -153,6 +192,8 @@ namespace PelteRix.ViewModels.Auth
             {
                 try
                 {
+                    // The stored tags become this list, which the resolve then fills in.
+                    await _scanTagsRFIdBAO.DeleteAndSaveScannedTags(items);
                     await _scanTagsRFIdBAO.ProcessBatchesInSequence(_scanTagsRFIdBAO.DefineBatches(items), items);
                 }
                 catch (System.Exception ex)
@@ -170,7 +211,7 @@ namespace PelteRix.ViewModels.Auth
             TagData = new ObservableCollection<ScannedItem>();
             IsGrouped = App.APP_SETTING_USE_GROUP_LIST;
             TagData = IsGrouped ? (IEnumerable)shown.GroupBy(x => x.GroupKey).ToList() : new ObservableCollection<ScannedItem>(shown);
-            TagResult = $"{shown.Count} of {items.Count} tags";
+            TagResult = items.Count == 0 ? "No Tags detected yet!!" : $"{shown.Count} of {items.Count} tags";
         }
 
         /// <summary>

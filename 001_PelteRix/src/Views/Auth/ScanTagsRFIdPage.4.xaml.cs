@@ -2,6 +2,8 @@
 namespace PelteRix.Views.Auth
 {
     using System;
+    using System.Collections;
+    using System.Linq;
     using global::MvvmCross.Forms.Views;
     using MvvmCross.Forms.Presenters.Attributes;
     using PelteRix.ViewModels.Auth;
@@ -20,6 +22,16 @@ namespace PelteRix.Views.Auth
             tagsList.ItemTemplate = new DataTemplate(LoadTagItemTemplate);
             // A tap on the row outside its texts (where the forward image shows) forwards the tag.
             tagsList.ItemTapped += (sender, e) => ((Models.ScannedItem)e.Item).ForwardItemCommand.Execute(((Models.ScannedItem)e.Item).ItemIdentifier);
+            // The scan count shows the tags listed (the rows of every group when grouped), and the
+            // "no tags" message only while there are none.
+            tagsList.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName != ListView.ItemsSourceProperty.PropertyName)
+                    return;
+                var count = tagsList.ItemsSource?.Cast<object>().Sum(x => x is IEnumerable group ? group.Cast<object>().Count() : 1) ?? 0;
+                TotalCount.Text = count.ToString("00000");
+                LoadingMessage.IsVisible = count == 0;
+            };
         }
 
         /// <summary>

@@ -689,6 +689,9 @@ app.MapPost("/ef/api/v1/geiger/search-list-validation-result", async (HttpReques
     return Results.Json(body, json);
 });
 
+// The results recorded so far, for whoever checks what the handheld posted.
+app.MapGet("/ef/api/v1/geiger/search-list-validation-result", () => { lock (gate) return Results.Json(validationResults, json); });
+
 app.MapMethods("/rfidimages/{**file}", new[] { "GET", "HEAD" }, (string file) =>
 {
     var path = Path.Combine(imageFolder, Path.GetFileName(file ?? ""));

@@ -16,5 +16,14 @@ namespace PelteRix.Views
             // Loads the compiled XAML; named controls are null until this runs.
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The hardware back goes through the view model's back, as the page's back button does.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            ViewModel.NavigateBackCommand.Execute(null);
+            return true;
+        }
     }
 }

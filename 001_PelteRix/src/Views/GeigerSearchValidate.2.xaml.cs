@@ -18,5 +18,14 @@ namespace PelteRix.Views
 			// Loads the XAML that builds MyListView; the list is only available after this call.
 			InitializeComponent ();
         }
+
+        /// <summary>
+        /// The hardware back goes through the view model's back, as the page's back button does.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            ViewModel.NavigateBackCommand.Execute(null);
+            return true;
+        }
     }
 }

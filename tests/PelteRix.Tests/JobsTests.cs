@@ -33,6 +33,16 @@ wait 1000
 tap Continue
 wait 2500";
 
+        /// <summary>A Geiger search list built for Employee Trade "Supervisor" (Ada, tag …0301).</summary>
+        private const string GeigerSupervisors = @"
+menu
+tap Modules
+tap Geiger Counter
+tap Choose a Search Field...
+select Employee Trade
+tap Choose a Search Value...
+select Supervisor";
+
         /// <summary>Tag details reached from the scan list, with the image of asset A-0001.</summary>
         private const string DrillDetails = @"
 tags 300000000000000000000101
@@ -122,14 +132,7 @@ wait 2000");
         [Fact]
         public void GeigerLocate_FindsTheSearchedTagAndRatesItsProximity()
         {
-            var output = Harness.RunPhone(Harness.LoggedIn + @"
-menu
-tap Modules
-tap Geiger Counter
-tap Choose a Search Field...
-select Employee Trade
-tap Choose a Search Value...
-select Supervisor
+            var output = Harness.RunPhone(Harness.LoggedIn + GeigerSupervisors + @"
 tap Locator Mode
 wait 2500
 tags 300000000000000000000301@-40
@@ -337,14 +340,7 @@ wait 2000");
         [Fact]
         public void GeigerValidation_SubmitsAnIncompleteList_AndARowOpensItsDetails()
         {
-            var output = Harness.RunPhone(Harness.LoggedIn + @"
-menu
-tap Modules
-tap Geiger Counter
-tap Choose a Search Field...
-select Employee Trade
-tap Choose a Search Value...
-select Supervisor
+            var output = Harness.RunPhone(Harness.LoggedIn + GeigerSupervisors + @"
 tap Validation Mode
 wait 2500
 select 300000000000000000000301

@@ -6,6 +6,7 @@ using PelteRix.DAO.Contracts;
 using PelteRix.Repository.Contracts;
 using PelteRix.Utils.Enums;
 using System.Collections.Generic;
+using System.Security;
 using PelteRix.Models.Geiger;
 
 namespace PelteRix.DAO.Implementations
@@ -130,52 +131,52 @@ namespace PelteRix.DAO.Implementations
     <GeigerShowUnexpectedValidationItems>{GeigerShowUnexpectedValidationItems}</GeigerShowUnexpectedValidationItems>
 </MobileDeviceSetting>";
 
-            // These values are inserted exactly as they are, with no conversion. A null here has
+            // These values are inserted with XML escaping as their only conversion. A null here has
             // nothing to substitute, and these fields get no null fallback.
-            xmlData = xmlData.Replace("{ID}", settings.ID);
-            xmlData = xmlData.Replace("{Name}", settings.Name);
-            xmlData = xmlData.Replace("{PelteRixServer}", settings.PelteRixServer);
-            xmlData = xmlData.Replace("{ServerTimeout}", settings.ServerTimeout);
-            xmlData = xmlData.Replace("{DeviceID}", settings.DeviceID);
+            xmlData = xmlData.Replace("{ID}", SecurityElement.Escape(settings.ID));
+            xmlData = xmlData.Replace("{Name}", SecurityElement.Escape(settings.Name));
+            xmlData = xmlData.Replace("{PelteRixServer}", SecurityElement.Escape(settings.PelteRixServer));
+            xmlData = xmlData.Replace("{ServerTimeout}", SecurityElement.Escape(settings.ServerTimeout));
+            xmlData = xmlData.Replace("{DeviceID}", SecurityElement.Escape(settings.DeviceID));
             // Flag values are lower-cased so the XML carries "true"/"false" whatever casing the
             // model holds, e.g. "True" becomes "true". Calling ToLower on a null flag throws, so
             // these flags must be set before saving.
-            xmlData = xmlData.Replace("{SendDeviceID}", settings.SendDeviceID.ToLower());
-            xmlData = xmlData.Replace("{UsePartID}", settings.UsePartID.ToLower());
-            xmlData = xmlData.Replace("{AllowProductCommissioning}", settings.AllowProductCommissioning.ToLower());
-            xmlData = xmlData.Replace("{AllowAssetCommissioning}", settings.AllowAssetCommissioning.ToLower());
-            xmlData = xmlData.Replace("{AllowEmployeeCommissioning}", settings.AllowEmployeeCommissioning.ToLower());
-            xmlData = xmlData.Replace("{AllowLocationCommissioning}", settings.AllowLocationCommissioning.ToLower());
-            xmlData = xmlData.Replace("{EnableInventoryCommissioning}", settings.EnableInventoryCommissioning.ToLower());
-            xmlData = xmlData.Replace("{RfAttenuation}", settings.RfAttenuation);
+            xmlData = xmlData.Replace("{SendDeviceID}", SecurityElement.Escape(settings.SendDeviceID.ToLower()));
+            xmlData = xmlData.Replace("{UsePartID}", SecurityElement.Escape(settings.UsePartID.ToLower()));
+            xmlData = xmlData.Replace("{AllowProductCommissioning}", SecurityElement.Escape(settings.AllowProductCommissioning.ToLower()));
+            xmlData = xmlData.Replace("{AllowAssetCommissioning}", SecurityElement.Escape(settings.AllowAssetCommissioning.ToLower()));
+            xmlData = xmlData.Replace("{AllowEmployeeCommissioning}", SecurityElement.Escape(settings.AllowEmployeeCommissioning.ToLower()));
+            xmlData = xmlData.Replace("{AllowLocationCommissioning}", SecurityElement.Escape(settings.AllowLocationCommissioning.ToLower()));
+            xmlData = xmlData.Replace("{EnableInventoryCommissioning}", SecurityElement.Escape(settings.EnableInventoryCommissioning.ToLower()));
+            xmlData = xmlData.Replace("{RfAttenuation}", SecurityElement.Escape(settings.RfAttenuation));
             // EncodingCounter is dereferenced without a check, so it must not be null.
-            xmlData = xmlData.Replace("{ECID}", settings.EncodingCounter.ID);
-            xmlData = xmlData.Replace("{ECName}", settings.EncodingCounter.Name);
-            xmlData = xmlData.Replace("{ECPrefix}", settings.EncodingCounter.Prefix);
-            xmlData = xmlData.Replace("{HexValue}", settings.EncodingCounter.HexValue);
-            xmlData = xmlData.Replace("{EncodeWhenCommissioning}", settings.EncodeWhenCommissioning.ToLower());
-            xmlData = xmlData.Replace("{AllowEncodingToggle}", settings.AllowEncodingToggle.ToLower());
-            xmlData = xmlData.Replace("{AllowGrouping}", settings.AllowGrouping.ToLower());
-            xmlData = xmlData.Replace("{ShowUnmappedTags}", settings.ShowUnmapped.ToLower());
+            xmlData = xmlData.Replace("{ECID}", SecurityElement.Escape(settings.EncodingCounter.ID));
+            xmlData = xmlData.Replace("{ECName}", SecurityElement.Escape(settings.EncodingCounter.Name));
+            xmlData = xmlData.Replace("{ECPrefix}", SecurityElement.Escape(settings.EncodingCounter.Prefix));
+            xmlData = xmlData.Replace("{HexValue}", SecurityElement.Escape(settings.EncodingCounter.HexValue));
+            xmlData = xmlData.Replace("{EncodeWhenCommissioning}", SecurityElement.Escape(settings.EncodeWhenCommissioning.ToLower()));
+            xmlData = xmlData.Replace("{AllowEncodingToggle}", SecurityElement.Escape(settings.AllowEncodingToggle.ToLower()));
+            xmlData = xmlData.Replace("{AllowGrouping}", SecurityElement.Escape(settings.AllowGrouping.ToLower()));
+            xmlData = xmlData.Replace("{ShowUnmappedTags}", SecurityElement.Escape(settings.ShowUnmapped.ToLower()));
             // A missing UseEfApis is sent as "false" rather than failing on ToLower.
-            xmlData = xmlData.Replace("{UseEfApis}", settings.UseEfApis == null ? "false" : settings.UseEfApis.ToLower());
+            xmlData = xmlData.Replace("{UseEfApis}", settings.UseEfApis == null ? "false" : SecurityElement.Escape(settings.UseEfApis.ToLower()));
             // The optional Geiger text fields are sent as empty elements when null.
-            xmlData = xmlData.Replace("{GeigerDisplayAttribute}", settings.GeigerDisplayAttribute == null ? "" : settings.GeigerDisplayAttribute);
+            xmlData = xmlData.Replace("{GeigerDisplayAttribute}", settings.GeigerDisplayAttribute == null ? "" : SecurityElement.Escape(settings.GeigerDisplayAttribute));
             // Both null and "0" are sent as "100". For example, null becomes "100", "0" becomes
             // "100", and "250" stays "250".
-            xmlData = xmlData.Replace("{GeigerSearchListTagLimit}", settings.GeigerSearchListTagLimit == null || settings.GeigerSearchListTagLimit.Equals("0") ? "100" : settings.GeigerSearchListTagLimit);
-            xmlData = xmlData.Replace("{GeigerDefaultSearchFieldKey}", settings.GeigerDefaultSearchFieldKey == null ? "" : settings.GeigerDefaultSearchFieldKey);
-            xmlData = xmlData.Replace("{GeigerLocateModeName}", settings.GeigerLocateModeName == null ? "" : settings.GeigerLocateModeName);
-            xmlData = xmlData.Replace("{GeigerValidateModeName}", settings.GeigerValidateModeName == null ? "" : settings.GeigerValidateModeName);
+            xmlData = xmlData.Replace("{GeigerSearchListTagLimit}", settings.GeigerSearchListTagLimit == null || settings.GeigerSearchListTagLimit.Equals("0") ? "100" : SecurityElement.Escape(settings.GeigerSearchListTagLimit));
+            xmlData = xmlData.Replace("{GeigerDefaultSearchFieldKey}", settings.GeigerDefaultSearchFieldKey == null ? "" : SecurityElement.Escape(settings.GeigerDefaultSearchFieldKey));
+            xmlData = xmlData.Replace("{GeigerLocateModeName}", settings.GeigerLocateModeName == null ? "" : SecurityElement.Escape(settings.GeigerLocateModeName));
+            xmlData = xmlData.Replace("{GeigerValidateModeName}", settings.GeigerValidateModeName == null ? "" : SecurityElement.Escape(settings.GeigerValidateModeName));
             // These optional flags are lower-cased only when present. A null flag becomes an empty
             // element, not "false".
-            xmlData = xmlData.Replace("{GeigerHideLocateModeButton}", settings.GeigerHideLocateModeButton == null ? "" : settings.GeigerHideLocateModeButton.ToLower());
-            xmlData = xmlData.Replace("{GeigerHideValidateModeButton}", settings.GeigerHideValidateModeButton == null ? "" : settings.GeigerHideValidateModeButton.ToLower());
-            xmlData = xmlData.Replace("{GeigerShowUnexpectedValidationItems}", settings.GeigerShowUnexpectedValidationItems == null ? "" : settings.GeigerShowUnexpectedValidationItems.ToLower());
+            xmlData = xmlData.Replace("{GeigerHideLocateModeButton}", settings.GeigerHideLocateModeButton == null ? "" : SecurityElement.Escape(settings.GeigerHideLocateModeButton.ToLower()));
+            xmlData = xmlData.Replace("{GeigerHideValidateModeButton}", settings.GeigerHideValidateModeButton == null ? "" : SecurityElement.Escape(settings.GeigerHideValidateModeButton.ToLower()));
+            xmlData = xmlData.Replace("{GeigerShowUnexpectedValidationItems}", settings.GeigerShowUnexpectedValidationItems == null ? "" : SecurityElement.Escape(settings.GeigerShowUnexpectedValidationItems.ToLower()));
             // This is written with ToString and is not lower-cased, so the server receives this
             // value's default text form.
             xmlData = xmlData.Replace("{GeigerQuickSearchMode}", settings.GeigerQuickSearchMode.ToString());
-            xmlData = xmlData.Replace("{GeigerQuickSearchRegexPattern}", settings.GeigerQuickSearchRegexPattern == null? "" : settings.GeigerQuickSearchRegexPattern.ToString());
+            xmlData = xmlData.Replace("{GeigerQuickSearchRegexPattern}", settings.GeigerQuickSearchRegexPattern == null? "" : SecurityElement.Escape(settings.GeigerQuickSearchRegexPattern.ToString()));
             xmlData = xmlData.Replace("{SessionTimeout}", settings.SessionTimeout.ToString());
 
             // The settings are PUT to the device's own resource, addressed by settings.ID. The

@@ -235,14 +235,14 @@ namespace PelteRix.ViewModels.Auth
                 _blockToast = false;
             }
             // Tag-read and trigger events start arriving only from here on. The token is disposed
-            // in ViewDisappearing, but only for the "LOCATION" item type.
+            // in ViewDisappearing for the "LOCATION" and "LOCATION_WITHOUT_LIST" item types.
             _tokenTag = _mvxMessenger.Subscribe<ZebraRFIDEventMessages>(ZebraRFIDEvent_Handler);
             IsBusy = false;
             RaisePropertyChanged(nameof(IsBusy));
         }
         public override void ViewDisappearing()
         {
-            if (_itemType == "LOCATION")
+            if (_itemType == "LOCATION" || _itemType == "LOCATION_WITHOUT_LIST")
             {
                 App.SetCurrentAuthPage(string.Empty);
                 try
@@ -888,15 +888,19 @@ namespace PelteRix.ViewModels.Auth
         /// </summary>
         private void FetchTagDetailsInParallel()
         {
+            CancellationTokenSource fetchCts = new CancellationTokenSource();
+            Interlocked.Exchange(ref _cancelBackgroundThread, fetchCts).Cancel();
+            CancellationToken token = fetchCts.Token;
             Task.Run(() =>
             {
                 try
                 {
-                    // The loop ends only after two batches have been sent. A pass that finds
+                    // The loop ends after two batches have been sent, or when the run is
+                    // cancelled. A pass that finds
                     // nothing to send sleeps 4 seconds and does not count, so the loop keeps
                     // polling until new or timed-out items appear. Resetting iteration to 0 lets a
                     // new trigger release start a fresh round.
-                    while (iteration < 2)
+                    while (iteration < 2 && !token.IsCancellationRequested)
                     {
                         // A batch holds up to BATCH_SIZE (50) items. An item qualifies if it has
                         // never been requested (InfoNotUpdated). It also qualifies if its last
@@ -980,7 +984,7 @@ namespace PelteRix.ViewModels.Auth
                     });
                 }
 
-            }, _cancelBackgroundThread.Token);
+            }, token);
         }
 
         public IMvxAsyncCommand SetLocation =>

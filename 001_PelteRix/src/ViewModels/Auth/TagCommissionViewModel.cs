@@ -1100,10 +1100,14 @@ namespace PelteRix.ViewModels.Auth
                                     // App.APP_COMMISSIONED_TAGS, matches the written ID. For
                                     // example, [A, B, C] with A rewritten as A2 becomes [B, C,
                                     // A2], and B is offered after A2 is commissioned.
-                                    ListOfTags.Remove(CurrentIndividualTagText);
-                                    ListOfTags.Add(res.TagID);
-                                    CurrentIndividualTagText = res.TagID;
-                                    RaisePropertyChanged(() => CurrentIndividualTagText);
+                                    var previousTagId = CurrentIndividualTagText;
+                                    Device.BeginInvokeOnMainThread(() =>
+                                    {
+                                        ListOfTags.Remove(previousTagId);
+                                        ListOfTags.Add(res.TagID);
+                                        CurrentIndividualTagText = res.TagID;
+                                        RaisePropertyChanged(() => CurrentIndividualTagText);
+                                    });
                                 }
                                 else
                                 {
@@ -1144,7 +1148,11 @@ namespace PelteRix.ViewModels.Auth
                                 RaisePropertyChanged(() => IsTriggerPressEnabled);
                             });
                         }
-                    });
+                    }).ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
+                    {
+                        IsTriggerPressEnabled = true;
+                        RaisePropertyChanged(() => IsTriggerPressEnabled);
+                    }), TaskContinuationOptions.OnlyOnFaulted);
                 }
             }
             catch (Exception)
@@ -1550,7 +1558,7 @@ namespace PelteRix.ViewModels.Auth
                         tagCommissionResult = await _iTagCommissionBAO.CommissionAssetTag(_info.MultipleTagIds[tagIndex], SelectedAssetID, _location, SelectedQuantity);
                         break;
                 }
-                var tagCommissionedMessage = tagCommissionResult.Status.Trim();
+                var tagCommissionedMessage = tagCommissionResult?.Status.Trim();
                 await Task.Run(async () =>
                 {
                     var result = CommissionResponses.ToList();
@@ -1637,7 +1645,7 @@ namespace PelteRix.ViewModels.Auth
                     tagCommissionResult = await _iTagCommissionBAO.CommissionAssetTag(CurrentIndividualTagText, SelectedAssetID, _location, SelectedQuantity);
                     break;
             }
-            var tagCommissionedMessage = tagCommissionResult.Status.Trim();
+            var tagCommissionedMessage = tagCommissionResult?.Status.Trim();
             await Task.Run(async () =>
             {
                 var result = new List<TagCommissionResponses>();

@@ -836,12 +836,20 @@ namespace PelteRix.ViewModels.Base
                 this.EndTagInventory();
             }).ContinueWith(async (args) =>
             {
-                App.READER_TRANSMISSION_POWER = this.RFAttenuation;
-                await this._scanTagsRFIDBAO.SaveReaderConfiguration();
-                DependencyService.Get<IReaderModel>().ChangeRFAttenuation(this.RFAttenuation);
-                // Keeps the busy overlay up for a second after the reader change before the popup
-                // closes.
-                Thread.Sleep(1000);
+                try
+                {
+                    App.READER_TRANSMISSION_POWER = this.RFAttenuation;
+                    await this._scanTagsRFIDBAO.SaveReaderConfiguration();
+                    DependencyService.Get<IReaderModel>().ChangeRFAttenuation(this.RFAttenuation);
+                    // Keeps the busy overlay up for a second after the reader change before the popup
+                    // closes.
+                    Thread.Sleep(1000);
+                }
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex);
+                }
+
                 this.SettingsPopupVisible = false;
                 this.IsBusy = false;
                 await this.RaisePropertyChanged(() => this.IsBusy);
@@ -976,7 +984,8 @@ namespace PelteRix.ViewModels.Base
 
             this.IsInventoryInProgress = false;
             // The subscription is made even when no reader connected. Because it is done on every
-            // ViewAppearing, an earlier token is replaced without being disposed.
+            // ViewAppearing, an earlier token is disposed before it is replaced.
+            this._token?.Dispose();
             this._token = this._mvxMessenger.SubscribeOnMainThread<ZebraRFIDEventMessages>(this.ZebraRFIDEvent_Handler);
             stopwatch.Stop();
 

@@ -424,14 +424,19 @@ namespace PelteRix.ViewModels.Base {
                 Task.Run(() => {
                     RFAttenuation = SliderValue;
                 }).ContinueWith(async (args) => {
-                    App.READER_TRANSMISSION_POWER = RFAttenuation;
-                    await _scanTagsRFIDBAO.SaveReaderConfiguration();
-                    DependencyService.Get<IReaderModel>().ChangeRFAttenuation(RFAttenuation);
-                    // Keeps the busy indicator up for one extra second after the reader is
-                    // reconfigured. This blocks a pool thread, not the UI thread.
-                    System.Threading.Thread.Sleep(1000);
-                    IsBusy = false;
-                    await RaisePropertyChanged("IsBusy");
+                    try {
+                        App.READER_TRANSMISSION_POWER = RFAttenuation;
+                        await _scanTagsRFIDBAO.SaveReaderConfiguration();
+                        DependencyService.Get<IReaderModel>().ChangeRFAttenuation(RFAttenuation);
+                        // Keeps the busy indicator up for one extra second after the reader is
+                        // reconfigured. This blocks a pool thread, not the UI thread.
+                        System.Threading.Thread.Sleep(1000);
+                    } catch (Exception e) {
+                        Console.WriteLine(e.Message);
+                    } finally {
+                        IsBusy = false;
+                        await RaisePropertyChanged("IsBusy");
+                    }
                 });
             } else {
                 SliderValue = RFAttenuation;

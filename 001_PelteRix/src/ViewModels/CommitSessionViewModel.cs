@@ -867,6 +867,7 @@ namespace PelteRix.ViewModels
             {
 
                 DependencyService.Get<IToast>().SuccessShowShort("Please check internet connectivity");
+                IsSyncing = false;
                 IsRetry = true;
             }
         }
@@ -985,7 +986,9 @@ namespace PelteRix.ViewModels
                     NextTagID = ""
                 }
             };
-            await SubmitFinalCommit(sessionCommit);
+            var response = await SubmitFinalCommit(sessionCommit);
+            if (response?.Session?.MessageStatus?.ToUpper() != "OK")
+                throw new Exception(response?.Session?.MessageText);
         }
 
         void UpdateProgressTextAfterCommit()

@@ -776,8 +776,9 @@ namespace PelteRix.ViewModels
             }
             Device.BeginInvokeOnMainThread(() =>
             {
-                // This toast is posted whether or not the connection above succeeded.
-                DependencyService.Get<IToast>().SuccessShowShort("Reader Connection Successful");
+                // This toast is posted only when the connection above succeeded.
+                if (IsReaderConnected)
+                    DependencyService.Get<IToast>().SuccessShowShort("Reader Connection Successful");
             });
             IsConnectingToReader = false;
             IsBusy = false;
@@ -1278,13 +1279,16 @@ namespace PelteRix.ViewModels
                         }
                         else
                         {
-                            if (ScannedSyncedItems.Where(x => x.ToBeRemoved).Count() > 0)
+                            Device.BeginInvokeOnMainThread(() =>
                             {
-                                ScannedSyncedItems = new ObservableCollection<ScannedSyncedItems>(ScannedSyncedItems.Where(x => !x.ToBeRemoved).ToList());
-                                RaisePropertyChanged("ScannedSyncedItems");
-                                RefreshTagCounts();
-                                ShowRealTimeChart();
-                            }
+                                if (ScannedSyncedItems.Where(x => x.ToBeRemoved).Count() > 0)
+                                {
+                                    ScannedSyncedItems = new ObservableCollection<ScannedSyncedItems>(ScannedSyncedItems.Where(x => !x.ToBeRemoved).ToList());
+                                    RaisePropertyChanged("ScannedSyncedItems");
+                                    RefreshTagCounts();
+                                    ShowRealTimeChart();
+                                }
+                            });
                             // Waits 4 seconds only when there was nothing to send. When a batch
                             // went out, the next pass starts at once.
                             Thread.Sleep(4000);
@@ -1349,7 +1353,7 @@ namespace PelteRix.ViewModels
             else
                 AccuracyRate = ((1 - (missingTotal / expectedCountResult)) * BASE_RATE).ToString("F2");
 
-            if (totalUnexpectedCount < 1)
+            if (foundExpectedDiscrepancies < 1)
                 DiscrepancyRate = (0).ToString("F2");
             else
             {

@@ -701,6 +701,8 @@ namespace PelteRix.ViewModels
                 if (SelectedSearchField != null && !SelectedSearchField.Equals(geigerSearchField))
                 {
                     SelectedSearchValue = null;
+                    SelectedSearchValueResult = null;
+                    Settings.GeigerLastSelectedSearchValue = string.Empty;
                 }
 
                 SelectedSearchField = geigerSearchField;
@@ -714,6 +716,8 @@ namespace PelteRix.ViewModels
 				// clears the value, disabling both start commands.
 				CanSelectSearchValue = false;
 				SelectedSearchValue = null;
+				SelectedSearchValueResult = null;
+				Settings.GeigerLastSelectedSearchValue = string.Empty;
 			}
         }
 

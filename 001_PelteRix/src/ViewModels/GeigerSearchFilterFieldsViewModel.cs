@@ -167,7 +167,7 @@ namespace PelteRix.ViewModels
 
         public async void NavigateBackAsync()
         {
-            await _navigationService.Navigate<GeigerBuildSearchListViewModel>();
+            await _navigationService.Close(this, null);
         }
 
         private async void ItemTappedAsync(GeigerSearchField geigerSearchField)

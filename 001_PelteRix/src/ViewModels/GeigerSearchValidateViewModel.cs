@@ -341,10 +341,10 @@ namespace PelteRix.ViewModels
 					return;
                 }
 			}
-			// Submission is awaited here but its result is not checked, so the search completes
-			// even when posting failed; ConfirmValidationIssues completes only on success.
-			await SubmitResults();
-			base.CompleteGeigerSearchAsync();
+			// Submission is awaited here and the search completes only when posting succeeded,
+			// as in ConfirmValidationIssues.
+			if (await SubmitResults())
+				base.CompleteGeigerSearchAsync();
 		}
 
 		#endregion

@@ -204,8 +204,9 @@ namespace PelteRix.ViewModels
                         {
                             ConfigurationID = others[0];
                             // Takes the text after the first '=' in the query, so "key=abc" gives
-                            // "abc". A query with no '=' throws IndexOutOfRangeException here.
-                            ApiKey = others[1].Split(new char[] { '=' })[1].Trim();
+                            // "abc". A query with no '=' gives an empty API key.
+                            string[] keyParts = others[1].Split(new char[] { '=' });
+                            ApiKey = keyParts.Length > 1 ? keyParts[1].Trim() : string.Empty;
                         }
                     }
                 }
@@ -261,8 +262,7 @@ namespace PelteRix.ViewModels
             try
             {
                 var apiResponse = await _provisioningBAO.GetApplicationSettings(_ipAddress, _configurationID);
-                // A false response leaves IsBusy true and shows no message. Only an exception
-                // resets IsBusy and reports the failure.
+                // A false response, like an exception, resets IsBusy and reports the failure.
                 if (apiResponse)
                 {
                     // The new server details are saved only if the old ones were deleted.
@@ -283,6 +283,8 @@ namespace PelteRix.ViewModels
                     IsBusy = false;
                     return;
                 }
+                IsBusy = false;
+                DependencyService.Get<IToast>().ErrorShowLong("Provisioning failed: server settings could not be loaded.");
             }
             catch (Exception ex)
             {

@@ -45,6 +45,11 @@ namespace PelteRix.ViewModels
         private bool _canFetchExecute = false;
         bool _blockToast = false;
 
+        /// <summary>
+        /// Id of the newest resolve loop. An older loop stops once a newer one has started.
+        /// </summary>
+        int _fetchGeneration;
+
 
         /// <summary>
         /// Most unresolved Unexpected tags sent to the server in one pass of the resolve loop.
@@ -295,7 +300,7 @@ namespace PelteRix.ViewModels
             IList<ReaderDevice> device = DependencyService.Get<IReaderModel>().ConnectReader(SESSION.SessionS1, INVENTORY_STATE.InventoryStateA);
             // A reader counts as usable only if the first device has a name and its RFID reader
             // reports connected.
-            if (device != null && !string.IsNullOrEmpty(device.FirstOrDefault().Name) && device.FirstOrDefault().RFIDReader.IsConnected)
+            if (device?.FirstOrDefault() != null && !string.IsNullOrEmpty(device.FirstOrDefault().Name) && device.FirstOrDefault().RFIDReader.IsConnected)
             {
                 _rfidReader = device.FirstOrDefault().RFIDReader;
                 IsReaderConnected = true;
@@ -317,7 +322,8 @@ namespace PelteRix.ViewModels
             // Reader events come in on the main thread through the messenger. The token is
             // disposed in ViewDestroy.
             _token = _mvxMessenger.SubscribeOnMainThread<ZebraRFIDEventMessages>(ZebraRFIDEvent_Handler);
-            App.APP_SETTING_DEVICEID = device.FirstOrDefault().Name;
+            if (device?.FirstOrDefault() != null)
+                App.APP_SETTING_DEVICEID = device.FirstOrDefault().Name;
 
             var expectedTime = 2000;
             // Pads the connect step to two seconds. For example, a connect that took 600 ms sleeps
@@ -338,11 +344,19 @@ namespace PelteRix.ViewModels
         /// </summary>
         void FetchTagsDetailsRetryAndWait()
         {
-            while (_canFetchExecute)
+            int generation = Interlocked.Increment(ref _fetchGeneration);
+            while (_canFetchExecute && generation == _fetchGeneration)
             {
+                // Works on a copy taken under the same lock as TagRead_Handler, so rows added
+                // meanwhile do not disturb the queries below.
+                List<ScannedSyncedItems> snapshot;
+                lock (this)
+                {
+                    snapshot = ScannedSyncedItems.ToList();
+                }
                 // The resolve flag stays set while any Unexpected tag is still waiting for a reply
                 // or has never been sent. Navigate_CommandAsync uses this flag to block a commit.
-                if (ScannedSyncedItems.Where(x => x.RecordStatus == Enumerators.SyncedRecordStatus.Unexpected
+                if (snapshot.Where(x => x.RecordStatus == Enumerators.SyncedRecordStatus.Unexpected
                                                       && (x.InfoStatus == Enumerators.TagInfoStatus.InfoRequestSent
                                                       || x.InfoStatus == Enumerators.TagInfoStatus.InfoNotUpdated)).Count() == 0)
                 {
@@ -356,7 +370,7 @@ namespace PelteRix.ViewModels
                 // A tag is due if it has never been sent. It is also due if it was sent,
                 // API_REQUEST_TIMEOUT ms have passed with no reply, and it has been sent fewer
                 // than five times. A tag sent five times is not retried.
-                List<ScannedSyncedItems> tagNeedsInfoItems = (from item in ScannedSyncedItems
+                List<ScannedSyncedItems> tagNeedsInfoItems = (from item in snapshot
                                                               where item.RecordStatus == Enumerators.SyncedRecordStatus.Unexpected
                                                               where
                                                               (item.InfoStatus == Enumerators.TagInfoStatus.InfoRequestSent
@@ -379,18 +393,21 @@ namespace PelteRix.ViewModels
                 }
                 else
                 {
-                    if (ScannedSyncedItems.Where(x => x.ToBeRemoved).Count() > 0)
+                    if (snapshot.Where(x => x.ToBeRemoved).Count() > 0)
                     {
                         // Rows marked ToBeRemoved are dropped only on a pass with nothing to send.
                         // The list is replaced as a whole, not edited in place.
-                        ScannedSyncedItems = new List<ScannedSyncedItems>(ScannedSyncedItems.Where(x => x.ToBeRemoved == false).ToList());
+                        lock (this)
+                        {
+                            ScannedSyncedItems = new List<ScannedSyncedItems>(ScannedSyncedItems.Where(x => x.ToBeRemoved == false).ToList());
+                        }
                     }
                     System.Threading.Thread.Sleep(4000);
                 }
 
                 // A resolved tag whose server name is "Not Mapped" moves from Unexpected to
                 // Unmapped. This removes it from the resolve query.
-                ScannedSyncedItems.Where(x => x.InfoStatus == Enumerators.TagInfoStatus.InfoUpdated && x.ItemName == "Not Mapped").ForEach(item =>
+                snapshot.Where(x => x.InfoStatus == Enumerators.TagInfoStatus.InfoUpdated && x.ItemName == "Not Mapped").ForEach(item =>
                 {
                     item.RecordStatus = Enumerators.SyncedRecordStatus.Unmapped;
                 });
@@ -593,7 +610,10 @@ namespace PelteRix.ViewModels
                     // The tag is added to the dictionary before mapping, so
                     // MapScannedAndSyncedRecordsToTable sees the new count.
                     tagListDict.Add(tagID, tagReadEventArgs.Tags[index].TagSeenCount);
-                    MapScannedAndSyncedRecordsToTable(tagReadEventArgs, tagID, index);
+                    lock (this)
+                    {
+                        MapScannedAndSyncedRecordsToTable(tagReadEventArgs, tagID, index);
+                    }
 
                     Task.Run(() =>
                                 {

@@ -483,11 +483,12 @@ namespace PelteRix.ViewModels
 
         private bool AtRequiredEfVersion(string efVersion)
 		{
-            // Both strings must parse as System.Version, or the constructor throws. Comparison
+            // A string that does not parse as System.Version counts as below the minimum. Comparison
             // goes part by part: "2.1.0" against a minimum of "2.0" gives a positive result, so
             // the server passes. An unset part counts as lower, so "2.1" falls below "2.1.0".
-            var minimumVersion = new Version(App.MINIMUN_EF_VERSION);
-			var currentVersion = new Version(efVersion);
+            if (!Version.TryParse(App.MINIMUN_EF_VERSION, out var minimumVersion)
+                || !Version.TryParse(efVersion, out var currentVersion))
+                return false;
 			int result = currentVersion.CompareTo(minimumVersion);
 
             if (result > 0 || result == 0) // at or above minimum

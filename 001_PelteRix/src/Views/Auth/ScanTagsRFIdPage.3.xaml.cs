@@ -178,7 +178,7 @@ namespace PelteRix.Views.Auth
                 BackgroundColor = Color.Transparent,
                 HeightRequest = 40,
                 HorizontalOptions = LayoutOptions.EndAndExpand,
-                InputTransparent = true,
+                InputTransparent = false,
                 Source = "forward",
                 WidthRequest = 100
             };

@@ -177,7 +177,7 @@ namespace PelteRix.Views.Auth {
                 moveAreaLabel.SetValue(Xamarin.Forms.VisualElement.BackgroundColorProperty, global::Xamarin.Forms.Color.Transparent);
                 // This label and forwardButton share row 4, column 3. They use opposite converters
                 // on the same ItemCategory, so for a given category one of them shows. The cell
-                // then stays tappable for selection either way.
+                // then stays tappable either way.
                 moveAreaLabel.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, new global::Xamarin.Forms.Binding("ItemCategory", converter: (global::Xamarin.Forms.IValueConverter)FindResource("negateTagMoveVisible")));
                 moveAreaLabel.GestureRecognizers.Add(CreateTap("ItemSelectedCommand"));
                 _dataTemplate.Children.Add(moveAreaLabel);
@@ -194,10 +194,10 @@ namespace PelteRix.Views.Auth {
                 forwardButton.SetBinding(global::Xamarin.Forms.ImageButton.CommandParameterProperty, new global::Xamarin.Forms.Binding("ItemIdentifier"));
                 forwardButton.SetValue(Xamarin.Forms.VisualElement.HeightRequestProperty, 40.0);
                 forwardButton.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.EndAndExpand);
-                // With InputTransparent set, taps go to the elements beneath this button instead
-                // of to the button. Those include moveAreaLabel in the same cell, with its
-                // ItemSelectedCommand.
-                forwardButton.SetValue(Xamarin.Forms.VisualElement.InputTransparentProperty, true);
+                // With InputTransparent cleared, taps reach this button and run ForwardItemCommand
+                // rather than going to the elements beneath it, such as moveAreaLabel in the same
+                // cell.
+                forwardButton.SetValue(Xamarin.Forms.VisualElement.InputTransparentProperty, false);
                 // The forward image appears only for categories the tagMoveVisible converter
                 // accepts. The negated converter drives the filler label in the same cell.
                 forwardButton.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, new global::Xamarin.Forms.Binding("ItemCategory", converter: (global::Xamarin.Forms.IValueConverter)FindResource("tagMoveVisible")));

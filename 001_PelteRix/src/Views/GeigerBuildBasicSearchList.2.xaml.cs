@@ -653,7 +653,6 @@ namespace PelteRix.Views {
                 BackgroundColor = Color.FromHex("#E53935"),
                 HasShadow = true,
                 HorizontalOptions = LayoutOptions.Center,
-                InputTransparent = true,
                 VerticalOptions = LayoutOptions.Center
             };
             AbsoluteLayout.SetLayoutBounds(timeoutFrame, new Rectangle(0.5, 0, 300, 100));

@@ -200,6 +200,7 @@ namespace Android.Content.Res
         public global::Java.IO.FileDescriptor FileDescriptor { get; internal set; }
         public long StartOffset => 0;
         public long Length { get; internal set; }
+        public void Close() { }
     }
 
     /// <summary>The app's assets: the files in Assets/ beside the app.</summary>
@@ -284,6 +285,7 @@ namespace Android.Media
         private string _source;
 
         public event EventHandler Prepared;
+        public event EventHandler Completion;
 
         public void SetDataSource(global::Java.IO.FileDescriptor fd, long offset, long length) => _source = fd.Path;
         public void Prepare() => Prepared?.Invoke(this, EventArgs.Empty);
@@ -291,7 +293,10 @@ namespace Android.Media
         public void Start()
         {
             lock (ToneGenerator.Played) ToneGenerator.Played.Add(Path.GetFileName(_source));
+            Completion?.Invoke(this, EventArgs.Empty);
         }
+
+        public void Release() => _source = null;
     }
 }
 

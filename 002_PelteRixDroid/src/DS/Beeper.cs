@@ -100,19 +100,29 @@ namespace PelteRix.Droid.DS
 
             Task.Run(() =>
             {
+                MediaPlayer? player = null;
                 try
                 {
-                    var player = new MediaPlayer();
+                    player = new MediaPlayer();
                     // Any failure here, including a missing asset, is swallowed and the sound is
                     // silently skipped.
                     var fd = global::Android.App.Application.Context.Assets.OpenFd("success_tone.m4a");
 
                     player.Prepared += (s, e) => player.Start();
-                    player.SetDataSource(fd.FileDescriptor, fd.StartOffset, fd.Length);
+                    player.Completion += (s, e) => player.Release();
+                    try
+                    {
+                        player.SetDataSource(fd.FileDescriptor, fd.StartOffset, fd.Length);
+                    }
+                    finally
+                    {
+                        fd.Close();
+                    }
                     player.Prepare();
                 }
                 catch (System.Exception)
                 {
+                    player?.Release();
                 }
             });
         }

@@ -365,9 +365,14 @@ namespace PelteRix.Device
         }
 
         private static bool Tappable(Element element)
-            => !(element is VisualElement { InputTransparent: true }) && (element is Button || element is ImageButton
+            => !InputTransparent(element) && (element is Button || element is ImageButton
                || TouchEff.GetCommand(element) != null
                || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()));
+
+        /// <summary>Transparent itself, or inside a transparent layout that cascades it to its children.</summary>
+        private static bool InputTransparent(Element element)
+            => element is VisualElement { InputTransparent: true }
+               || (element.Parent is Layout { CascadeInputTransparent: true } layout && InputTransparent(layout));
 
         private void Tap(string name)
         {

@@ -154,13 +154,16 @@ menu
 tap Settings
 wait 1000
 type SessionTimeout 45
+type GeigerQuickSearchRegexPattern (?<asset>A-\d+)
 tap Save
 wait 1000
 menu
 tap Settings
 wait 1000");
 
+            Assert.Contains("== Scan RFID Tags ==", Harness.After(output, "tap Save"));
             Assert.Contains("[Entry SessionTimeout] 45", Harness.After(output, "tap Settings"));
+            Assert.Contains(@"[Entry GeigerQuickSearchRegexPattern] (?<asset>A-\d+)", Harness.After(output, "tap Settings"));
         }
 
         [Fact]

@@ -297,6 +297,23 @@ wait 1502");
             Assert.DoesNotContain("A-0001", byTag);
         }
 
+        [Fact]
+        public void CountSummary_RatesTheCount_NotFoundItemsAreDiscrepancies()
+        {
+            var output = Harness.RunPhone(Harness.LoggedIn + CountingAtWH1 + @"
+tags 300000000000000000000101
+trigger
+wait 2500
+tap hamburger
+tap Count Summary
+wait 3000");
+
+            var summary = Harness.After(output, "wait 3000");
+            Assert.Contains("Not Found: 3", summary);
+            Assert.Contains("Accuracy: 25.00", summary);
+            Assert.Contains("Discrepancy: 75.00", summary);
+        }
+
         /// <summary>After a deletion the next session at the location is downloaded anew, not resumed.</summary>
         [Fact]
         public void DeleteSession_NoKeepsIt_YesEndsIt()

@@ -1,20 +1,31 @@
+using MvvmCross.Forms.Views;
 using PelteRix.ViewModels;
+
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PelteRix.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class GeigerSearchValidate : MvvmCross.Forms.Views.MvxContentPage<GeigerSearchValidateViewModel>
+    public partial class GeigerSearchValidate : MvxContentPage<GeigerSearchValidateViewModel>
     {
-        /// <summary>
-        /// Page bound to GeigerSearchValidateViewModel through MvxContentPage; MvvmCross supplies
-        /// the view model, not this constructor.
-        /// </summary>
-        public GeigerSearchValidate ()
+		/// <summary>
+		/// Parameterless constructor so MvvmCross can create the page and attach
+		/// GeigerSearchValidateViewModel as its context.
+		/// </summary>
+		public GeigerSearchValidate ()
 		{
-			// Builds the XAML-declared controls; must run before any control field is touched.
+			// Loads the XAML that builds MyListView; the list is only available after this call.
 			InitializeComponent ();
+        }
+
+        /// <summary>
+        /// The hardware back goes through the view model's back, as the page's back button does.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            ViewModel.NavigateBackCommand.Execute(null);
+            return true;
         }
     }
 }

@@ -1,45 +1,46 @@
+using System;
 using System.Threading.Tasks;
-using MvvmCross.Commands;
+using Acr.UserDialogs;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
-using MvvmCross.Plugin.Messenger;
-using PelteRix.Models;
-using PelteRix.ViewModels.Support;
-using Xamarin.Forms;
-using Xamarin.Essentials;
+using PelteRix.BAO;
+using PelteRix.BAO.Contracts;
+using PelteRix.Models.Provisioning;
 
 namespace PelteRix.ViewModels.Auth
 {
-    public class ScanTagsRootViewModel: BaseViewModel
+    public class ScanTagsRootViewModel : MvxViewModel
     {
+        private readonly IMvxNavigationService _navigationService;
+
+        public ScanTagsRootViewModel(IMvxNavigationService navigationService)
+        {
+            _navigationService = navigationService;
+        }
+
+        public override async Task Initialize()
+        {
+            await base.Initialize();
+        }
+
         /// <summary>
-        /// Holds the scan view model shown under this root; exposed through the property below so
-        /// bindings are notified.
+        /// Runs on every appearance. It opens the menu view first and then the RFID view, so each
+        /// appearance navigates to both again.
         /// </summary>
-        private ScanTagsViewModel _baseScanTagsViewModel { get; set; }
-        public ScanTagsViewModel baseScanTagsViewModel 
+        public async override void ViewAppearing()
         {
-            set 
-            {
-                _baseScanTagsViewModel = value;
-                RaisePropertyChanged(() => baseScanTagsViewModel);
-            }
-            get { return _baseScanTagsViewModel; }
+            base.ViewAppearing();
+
+            // Setup child views...
+            await this._navigationService.Navigate<ScanTagsMenuViewModel>();
+
+            // RFID...
+            await this._navigationService.Navigate<ScanTagsRFIdViewModel>();
         }
 
-        public ScanTagsRootViewModel(
-        )
+        public override void ViewDisappearing()
         {
-            // The root always starts with the device-based scanning view model, assigned through
-            // the property so the change is raised.
-            baseScanTagsViewModel = new ScanTagsDeviceViewModel();
-
-        }
-
-
-        public override Task Initialize()
-        {
-            return base.Initialize();
+            base.ViewDisappearing();
         }
     }
 }

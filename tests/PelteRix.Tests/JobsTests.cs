@@ -210,6 +210,26 @@ wait 1000");
             Assert.DoesNotContain("Please wait...", back);
         }
 
+        /// <summary>Details asked for once the server (one of its own) is gone: the failure is shown, the page stops loading.</summary>
+        [Fact]
+        public void TagDetails_WithTheServerGone_ShowTheFailure_AndStopLoading()
+        {
+            var server = Harness.StartServer();
+            var output = Harness.RunPhone(Harness.LoggedIn.Replace("{server}", server) + @"
+tags 300000000000000000000101
+tap INVENTORY
+wait 500
+tap READ
+wait 1000", then: () => Harness.StopServer(server), rest: @"
+select 300000000000000000000101
+wait 1500");
+
+            Assert.Contains("toast: Failed to get tag details", output);
+            var screen = Harness.After(output, "wait 1500");
+            Assert.Contains("== Tag Details ==", screen);
+            Assert.DoesNotContain("Please wait...", screen);
+        }
+
         /// <summary>A cleared tag leaves the scan list; in a session an expected tag is refused.</summary>
         [Fact]
         public void ClearTag_RemovesItsStoredRow_ButNotAnExpectedTagOfTheSession()

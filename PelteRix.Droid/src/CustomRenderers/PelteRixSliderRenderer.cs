@@ -22,8 +22,8 @@ namespace PelteRix.Droid.CustomRenderers
                 // Without a split track the progress drawable runs unbroken beneath the thumb; the
                 // custom track and thumb are applied only when an element is attached.
                 Control.SplitTrack = false;
-                Control.SetProgressDrawableTiled(Resources.GetDrawable(2131165290, Context.Theme));
-                Control.SetThumb(Resources.GetDrawable(2131165291, Context.Theme));
+                Control.SetProgressDrawableTiled(Resources.GetDrawable(Resource.Drawable.custom_progressbar_style, Context.Theme));
+                Control.SetThumb(Resources.GetDrawable(Resource.Drawable.custom_thumb, Context.Theme));
             }
         }
     }

@@ -104,9 +104,26 @@ namespace PelteRix.ViewModels.Auth
                     }
 
                     // Started on a pool thread without waiting, so ViewAppearing returns before
-                    // any data is loaded. Anything BindTagDetails throws ends up in the returned
-                    // task, not in the catch below.
-                    Task.Run(async () => await BindTagDetails(_itemIdentifier));
+                    // any data is loaded. Anything BindTagDetails throws is shown here and lowers
+                    // the busy indicator; it does not reach the catch below.
+                    Task.Run(async () =>
+                    {
+                        try
+                        {
+                            await BindTagDetails(_itemIdentifier);
+                        }
+                        catch (Exception ex)
+                        {
+                            // Posted after BindTagDetails' own post of det, so IsBusy is lowered
+                            // after it was raised.
+                            Device.BeginInvokeOnMainThread(async () =>
+                            {
+                                IsBusy = false;
+                                await RaisePropertyChanged(() => IsBusy);
+                                DependencyService.Get<IToast>().ErrorShowLong("Failed to get tag details: " + ex.Message);
+                            });
+                        }
+                    });
                 }
                 else
                 {
